@@ -30,6 +30,9 @@ public class PopUpMenu : MenuScreen
     private int purchasedItemType;
     private bool isPopUpActive;
 
+    /// <summary>Purchase types: 0 car, 1 level, 2 customization, 3 basket.</summary>
+    public static class MenuType { public const int Customization = 2; }
+
     #region Events
     public Action<int> OnConfirmationClicked { get; set; }
     #endregion

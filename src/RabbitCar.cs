@@ -129,7 +129,7 @@ public class RabbitCar : TrafficCar {
             StopCoroutine(instanceIEnumRMain);
 
         TurnOnBrakes();
-        TurnFlashersOn();
+        StartCoroutine(TurnFlashersOn());
         ChangeSpeed(0);
 
         StartCoroutine(FlashObject());

@@ -1,0 +1,66 @@
+using Firebase.Analytics;
+
+/// <summary>
+/// Forwards the events logged through GarnorexAnalytics to Firebase Analytics.
+/// </summary>
+public class GarnorexFirebaseAnalytics
+{
+    public void Init()
+    {
+        GarnorexAnalytics analytics = GarnorexAnalytics.Instance;
+        analytics.LogInAppPurchaseIOS += LogInAppPurchase;
+        analytics.LogInAppPurchaseAndroid += LogInAppPurchase;
+        analytics.LogCustomEvent += LogCustomEvent;
+        analytics.LogEarnVirtualCurrency += LogEarnVirtualCurrency;
+        analytics.LogEarnVirtualCurrencyFromLevel += LogEarnVirtualCurrencyFromLevel;
+        analytics.LogSpendVirtualCurrency += LogSpendVirtualCurrency;
+    }
+
+    private void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
+    {
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEcommercePurchase,
+            new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
+            new Parameter(FirebaseAnalytics.ParameterItemName, itemName),
+            new Parameter(FirebaseAnalytics.ParameterTransactionId, transactionId),
+            new Parameter(FirebaseAnalytics.ParameterCurrency, currencyName),
+            new Parameter(FirebaseAnalytics.ParameterValue, value));
+    }
+
+    private void LogCustomEvent(string itemCategory, string itemName, float value)
+    {
+        // Firebase event names take no spaces.
+        FirebaseAnalytics.LogEvent(itemCategory.Replace(' ', '_'),
+            new Parameter(FirebaseAnalytics.ParameterItemName, itemName),
+            new Parameter(FirebaseAnalytics.ParameterValue, value));
+    }
+
+    private void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
+    {
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEarnVirtualCurrency,
+            new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
+            new Parameter(FirebaseAnalytics.ParameterItemName, itemName),
+            new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, virtualCurrencyName),
+            new Parameter(FirebaseAnalytics.ParameterValue, value));
+    }
+
+    private void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
+    {
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEarnVirtualCurrency,
+            new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
+            new Parameter(FirebaseAnalytics.ParameterLevelName, itemName),
+            new Parameter("game_mode", gameMode),
+            new Parameter("vehicle_name", vehicleName),
+            new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, virtualCurrencyName),
+            new Parameter(FirebaseAnalytics.ParameterValue, value));
+    }
+
+    private void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
+    {
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSpendVirtualCurrency,
+            new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
+            new Parameter(FirebaseAnalytics.ParameterItemName, itemName),
+            new Parameter("vehicle_name", vehicleName),
+            new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, virtualCurrencyName),
+            new Parameter(FirebaseAnalytics.ParameterValue, value));
+    }
+}
