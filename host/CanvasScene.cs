@@ -165,10 +165,12 @@ public static partial class Scenes
     static void BuildStore(Transform c, MenuManager mm)
     {
         Transform s = Go(c, "StoreMenu").transform;
+        // The labels as designed: store prices and the default rewards of the remote settings.
+        string[] prices = { "$0.99", "$1.99", "$3.99", "$7.99", "$2.99" }, rewards = { "100,000", "250,000", "500,000", "1,000,000" };
         for (int i = 0; i < 5; i++)
         {
-            Txt(s, "ScrollRectPaid/ContentPanel/InAppItem" + i + "/FreeText");
-            if (i < 4) Txt(s, "ScrollRectPaid/ContentPanel/InAppItem" + i + "/ImageAndCoinText/TextAndCoinIcon/CoinValueText");
+            Txt(s, "ScrollRectPaid/ContentPanel/InAppItem" + i + "/FreeText", prices[i]);
+            if (i < 4) Txt(s, "ScrollRectPaid/ContentPanel/InAppItem" + i + "/ImageAndCoinText/TextAndCoinIcon/CoinValueText", rewards[i]);
         }
         Txt(s, "ScrollRectPaid/ContentPanel/InAppItem4/ItemText", "Remove ads");
         Add<StoreMenu>(s.gameObject);
@@ -317,7 +319,7 @@ public static partial class Scenes
         Add<RectTransform>(h, "CloseCall/CloseCallLeftImage").anchoredPosition = new Vector2(-200, 0);
         Add<RectTransform>(h, "CloseCall/CloseCallRightImage").anchoredPosition = new Vector2(200, 0);
         Off(Txt(h, "AutoBreak", "Auto brake"));
-        Off(Go(h, "RearCamera"));
+        Off(Txt(h, "RearCamera", "Rear view"));
         Transform modes = Go(h, "GameModeDependant").transform;
         foreach (string m in new[] { "OneWay", "TwoWay", "TimeAttack", "PoliceChase", "FreeMode" })
             Off(Go(modes, m));

@@ -14,17 +14,30 @@ public static class GameHost
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly HashSet<string> Marks = new HashSet<string> { "Full", "Checkmark", "CheckImage", "Pressed", "StarFull" };
 
-    /// <summary>Resets the engine with the given prefs file, registers the scenes and loads the splash.</summary>
-    public static void Boot(string prefsFile)
+    static int urlsShown;
+
+    /// <summary>Resets the engine with the given prefs file (and the phone's language), registers the scenes and loads the splash.</summary>
+    public static void Boot(string prefsFile, SystemLanguage language = SystemLanguage.English)
     {
         Engine.Reset(prefsFile);
+        Application.systemLanguage = language;
+        urlsShown = 0;
         Scenes.Register();
         Engine.LoadFirstScene(Scenes.Splash);
         Engine.Step();
     }
 
-    /// <summary>Runs one command line; returns what it prints (empty when nothing).</summary>
+    /// <summary>Runs one command line; returns what it prints (empty when nothing), then the URLs opened and a quit.</summary>
     public static string Execute(string line)
+    {
+        string output = Run(line);
+        for (; urlsShown < Engine.OpenedUrls.Count; urlsShown++)
+            output += (output.Length > 0 ? "\n" : "") + "opened " + Engine.OpenedUrls[urlsShown];
+        if (Engine.QuitRequested) output += (output.Length > 0 ? "\n" : "") + "the game quit";
+        return output;
+    }
+
+    static string Run(string line)
     {
         string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0 || a[0].StartsWith("#")) return "";
@@ -76,7 +89,7 @@ public static class GameHost
         return "";
     }
 
-    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark and disabled button.</summary>
+    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark, disabled button, camera and playing effect.</summary>
     public static string Show()
     {
         var sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + (Time.timeScale == 0 ? " (paused)" : "") + "\n");
@@ -99,6 +112,10 @@ public static class GameHost
         Image image = go.GetComponent<Image>();
         if (image != null && image.enabled && Marks.Contains(go.name)) sb.Append(path).Append(" [x]\n");
         else if (image != null && image.enabled && image.fillAmount < 1f) sb.Append(path).Append(" fill ").Append(image.fillAmount.ToString("0.00", Inv)).Append('\n');
+        Camera camera = go.GetComponent<Camera>();
+        if (camera != null && camera.enabled) sb.Append(path).Append(" (camera)\n");
+        ParticleSystem particles = go.GetComponent<ParticleSystem>();
+        if (particles != null && particles.isPlaying) sb.Append(path).Append(" (playing)\n");
         Button button = go.GetComponent<Button>();
         if (button != null && !button.interactable) sb.Append(path).Append(" [disabled]\n");
         for (int i = 0; i < t.childCount; i++) Render(t.GetChild(i), path + "/" + t.GetChild(i).name, sb);

@@ -19,7 +19,9 @@ public static partial class Scenes
         Add<CameraListManager>(points.gameObject);
 
         Transform turntable = Root("Vehicle3DList");
-        Box(turntable, "", new Vector3(6, 3, 6), false).gameObject.layer = Turntable;
+        BoxCollider pad = Box(turntable, "", new Vector3(6, 3, 6), false);
+        pad.center = new Vector3(0, 1.5f, 0);
+        pad.gameObject.layer = Turntable;
         Add<Rotater>(turntable.gameObject).layerMask = 1 << Turntable;
         Transform cars = Go(turntable, "3DVehicles").transform;
         for (int i = 0; i < MenuCars.Length; i++) Car(cars, MenuCars[i], CarPrices[i], false);

@@ -43,7 +43,7 @@ public static partial class Scenes
             Transform c = p.Find(n);
             if (c == null)
             {
-                c = (p is RectTransform ? new GameObject(n, typeof(RectTransform)) : new GameObject(n)).transform;
+                c = New(n, p is RectTransform).transform;
                 c.SetParent(p, false);
             }
             p = c;
@@ -54,8 +54,15 @@ public static partial class Scenes
 
     static T Add<T>(Transform p, string path) where T : Component { return Go(p, path).AddComponent<T>(); }
     static T Add<T>(GameObject g) where T : Component { return g.AddComponent<T>(); }
-    static Transform Root(string name, params Type[] components) { return new GameObject(name, components).transform; }
-    static Transform Ui(string name) { return new GameObject(name, typeof(RectTransform)).transform; }
+    static Transform Root(string name, params Type[] components) { return Go(New(name, false).transform, "", components).transform; }
+    static Transform Ui(string name) { return New(name, true).transform; }
+
+    static GameObject New(string name, bool rect)
+    {
+        GameObject g = new GameObject(name);
+        if (rect) g.AddComponent<RectTransform>();
+        return g;
+    }
     static void Off(Component c) { c.gameObject.SetActive(false); }
     static void Off(GameObject g) { g.SetActive(false); }
     static Material Mat(string name) { return new Material(Shader.Find("Standard")) { name = name }; }

@@ -107,6 +107,10 @@ public class GameManager : MonoBehaviour
             ScoreManager.CalculateHighSpeedDuration();
         if (hud.WrongWayPanel != null && hud.WrongWayPanel.WrongWayActive)
             ScoreManager.CalculateWrongWayDuration();
+        // Nothing scores after the end.
+        ScoreManager.enabled = false;
+        OnCloseCall = null;
+        OnRabbitCatch = null;
         hud.DeactivateBonusButton();
         PowerupManager.CancelAllPowerups();
 

@@ -56,11 +56,11 @@ public class PlayerControl : MonoBehaviour
         float horizontal = crossPlatformManager != null ? crossPlatformManager.GetAxis("Horizontal") : 0;
         float vertical = crossPlatformManager != null ? crossPlatformManager.GetAxis("Vertical") : 0;
 
-        // Auto brake brakes fully; a barrier brakes gently; auto speed holds the throttle unless braking.
+        // Auto brake brakes fully; a barrier's drag brakes gently down to 40; auto speed holds the throttle unless braking.
         float throttle = autoSpeed && vertical >= 0 ? 1 : vertical;
         if (autoBreak)
             throttle = -1;
-        else if (slowDown)
+        else if (slowDown && speedWithoutEffects > 40)
             throttle = Mathf.Min(throttle, -0.3f);
         vehicleEngine.ThrottleInput = throttle;
         // The engine steps RPM per call; scaled to 50 calls a second whatever the frame rate.

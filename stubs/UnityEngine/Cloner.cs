@@ -1,11 +1,11 @@
 // Stand-in for the Unity engine (not a rebuild): Instantiate copies a hierarchy the way the engine does.
 // Scripts: public and [SerializeField] fields; stand-in components: all their data; references into the copy
-// are pointed at the copy; arrays, lists and [Serializable] classes are copied; delegates are not.
+// are pointed at the copy; arrays, lists and [Serializable] classes are copied; delegates are not, except
+// UnityEvent listeners on an object (as the editor's persistent ones), pointed at the copy when inside it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly Assembly stubs = typeof(Object).Assembly;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -28,7 +28,7 @@ namespace UnityEngine
                 copy.name = srcGo.name + "(Clone)";
                 foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-                if (parent != null) copy.transform.SetParent(parent, worldStays);
+                if (parent != null) copy.transform.SetParent(parent, false);
                 if (parent == null && !position.HasValue) { position = srcGo.transform.position; rotation = srcGo.transform.rotation; }
                 if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
             }
@@ -45,11 +45,12 @@ namespace UnityEngine
             if (!s.activeSelf) go.SetActive(false);
             var t = go.transform;
             t.localPosition = src.localPosition; t.localRotation = src.localRotation; t.localScale = src.localScale;
+            if (t is RectTransform rt) rt.sizeDelta = ((RectTransform)src).sizeDelta;
             map[s] = go; map[src] = t;
             foreach (var c in s.components)
             {
                 if (c is Transform) continue;
-                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                var nc = (Component)Core.Create(c.GetType());
                 nc.gameObject = go;
                 go.components.Add(nc);
                 Core.Added(nc);
@@ -107,13 +108,14 @@ namespace UnityEngine
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var nl = (IList)Activator.CreateInstance(t);
-                if (!typeof(Delegate).IsAssignableFrom(t.GetGenericArguments()[0]))
-                    foreach (var e in (IList)v) nl.Add(CopyValue(e, map, depth + 1));
+                foreach (var e in (IList)v)
+                    if (!(e is Delegate d)) nl.Add(CopyValue(e, map, depth + 1));
+                    else if (d.Target is Object target) // a UnityEvent listener on an object, like a persistent one
+                        nl.Add(map.TryGetValue(target, out var mt) ? Delegate.CreateDelegate(d.GetType(), mt, d.Method) : d);
                 return nl;
             }
-            if (t.IsValueType || !Ser(t)) return v;
-            var copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+            if (t.IsValueType || !(Ser(t) || t.Assembly == stubs)) return v;
+            var copy = Core.Create(t);
             CopyFields(v, copy, map, depth + 1);
             return copy;
         }

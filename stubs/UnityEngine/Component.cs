@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine (not a rebuild): Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// Stand-in for the Unity engine (not a rebuild): Component, Behaviour and MonoBehaviour (coroutines).
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -14,7 +13,6 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string t) { return go.tag == t; }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
@@ -40,7 +38,7 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return Core.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), methodName);
         }
-        public void StopCoroutine(IEnumerator routine) { Core.StopCoroutines(this, c => c.routine == routine && routine != null); }
+        public void StopCoroutine(IEnumerator routine) { Core.StopCoroutines(this, c => routine != null && c.stack.Contains(routine)); }
         public void StopCoroutine(Coroutine routine) { Core.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Core.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Core.StopCoroutines(this, c => true); }

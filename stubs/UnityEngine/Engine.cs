@@ -59,12 +59,13 @@ namespace UnityEngine
         /// or a Toggle's flip; IPointerClickHandler components get OnPointerClick.</summary>
         public static bool Click(GameObject target)
         {
-            if (!target || !target.activeInHierarchy) return false;
-            bool taken = false;
+            if (!Reachable(target)) return false;
+            bool taken = false, groups = true;
+            foreach (var g in target.GetComponentsInParent<CanvasGroup>()) groups &= !g.enabled || g.interactable;
             var button = target.GetComponent<UI.Button>();
-            if (button != null && button.enabled && button.interactable) { taken = true; button.onClick.Invoke(); }
+            if (button != null && button.enabled && button.interactable && groups) { taken = true; button.onClick.Invoke(); }
             var toggle = target.GetComponent<UI.Toggle>();
-            if (toggle != null && toggle.enabled && toggle.interactable) { taken = true; toggle.isOn = !toggle.isOn; }
+            if (toggle != null && toggle.enabled && toggle.interactable && groups) { taken = true; toggle.isOn = !toggle.isOn; }
             return Pointer<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData { pointerPress = target })) || taken;
         }
 
@@ -72,9 +73,17 @@ namespace UnityEngine
         public static bool PointerDown(GameObject target) { return Pointer<IPointerDownHandler>(target, h => h.OnPointerDown(new PointerEventData { pointerPress = target })); }
         public static bool PointerUp(GameObject target) { return Pointer<IPointerUpHandler>(target, h => h.OnPointerUp(new PointerEventData { pointerPress = target })); }
 
-        static bool Pointer<T>(GameObject target, Action<T> call)
+        // Active, and no CanvasGroup above it blocks raycasts.
+        static bool Reachable(GameObject target)
         {
             if (!target || !target.activeInHierarchy) return false;
+            foreach (var g in target.GetComponentsInParent<CanvasGroup>()) if (g.enabled && !g.blocksRaycasts) return false;
+            return true;
+        }
+
+        static bool Pointer<T>(GameObject target, Action<T> call)
+        {
+            if (!Reachable(target)) return false;
             bool taken = false;
             foreach (var h in target.GetComponents<T>())
             {

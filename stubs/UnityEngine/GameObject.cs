@@ -40,7 +40,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform)) { Core.MakeRect(this); return transform; }
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (Component)Core.Create(type);
             c.gameObject = this;
             components.Add(c);
             Core.Added(c);
@@ -48,7 +48,6 @@ namespace UnityEngine
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default(T); }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t) l.Add(t); return l.ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -60,11 +59,12 @@ namespace UnityEngine
             foreach (var go in transform.Walk(includeInactive)) foreach (var c in go.components) if (c is T t) l.Add(t);
             return l.ToArray();
         }
-        public T GetComponentInParent<T>()
+        public T GetComponentInParent<T>() { var a = GetComponentsInParent<T>(); return a.Length > 0 ? a[0] : default(T); }
+        public T[] GetComponentsInParent<T>()
         {
-            for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
+            var l = new List<T>();
+            if (activeInHierarchy) for (var t = transform; t != null; t = t.parent) foreach (var c in t.gameObject.components) if (c is T x) l.Add(x);
+            return l.ToArray();
         }
 
         public static GameObject Find(string name)

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static void Log(object message) { }
         public static void LogWarning(object message) { }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
@@ -85,12 +84,16 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
+        // A message method may leave out its parameter; one returning IEnumerator (IEnumerator Start) runs as a coroutine.
         internal static void Send(Component c, string message, params object[] args)
         {
             var m = FindMethod(c.GetType(), message, args.Length);
+            if (m == null && args.Length > 0) { m = FindMethod(c.GetType(), message, 0); args = null; }
             if (m == null) return;
-            try { m.Invoke(c, args); }
+            object r = null;
+            try { r = m.Invoke(c, args); }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
+            if (r is IEnumerator routine && c is MonoBehaviour b) StartCoroutine(b, routine, message);
         }
 
         // Sends a message to every awake script of a live object (used for physics and OnApplicationPause).
@@ -117,6 +120,13 @@ namespace UnityEngine
             if (want && !b.enabledCalled) { b.enabledCalled = true; Send(b, "OnEnable"); }
             else if (!want && b.enabledCalled) { b.enabledCalled = false; Send(b, "OnDisable"); }
             if (!go.activeInHierarchy) StopCoroutines(b, co => true);
+        }
+
+        // Like the engine, makes scripts whose only constructors take arguments too (without running one).
+        internal static object Create(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
 
         internal static void Added(Component c)
@@ -272,7 +282,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            foreach (var r in roots.ToArray()) DestroyNow(r);
+            foreach (var r in roots) foreach (var g in r.transform.Walk(true)) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             roots.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); destroys.Clear();
             defer = 0; frame = 0; fixedTime = 0;
             Time.dt = Time.udt = Time.t = Time.ut = 0; Time.timeScale = 1f; Time.frameCount = 0; Time.inFixed = false;
