@@ -20,6 +20,9 @@ public static class GameHost
     public static void Boot(string prefsFile, SystemLanguage language = SystemLanguage.English)
     {
         Engine.Reset(prefsFile);
+        // A new start holds no input from an earlier one.
+        CrossPlatformInputManager.SetAxis("Horizontal", 0);
+        CrossPlatformInputManager.SetAxis("Vertical", 0);
         Application.systemLanguage = language;
         urlsShown = 0;
         Scenes.Register();

@@ -23,7 +23,8 @@ public static partial class Scenes
     static void BuildSplash()
     {
         GameObject gm = new GameObject("GameManager");
-        gm.AddComponent<GameManager>().glassEmptyMaterial = Mat("GlassEmpty");
+        // The empty glass is see-through, so the helmet view hides the car's glasses.
+        gm.AddComponent<GameManager>().glassEmptyMaterial = new Material(Shader.Find("Standard")) { name = "GlassEmpty", color = Color.clear };
         foreach (Type t in new[] { typeof(GarnorexJSONReader), typeof(GarnorexAds), typeof(GarnorexAnalytics), typeof(GarnorexQualityManager),
             typeof(GarnorexGameServices), typeof(GarnorexFacebook), typeof(GarnorexUnityAds), typeof(GarnorexNotifications) })
             gm.AddComponent(t);
