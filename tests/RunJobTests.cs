@@ -1,0 +1,217 @@
+// One short test per level-scene job (J17-J28): a run built by the host, driven by axes, clicks and frames.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunJobTests : GameTest
+{
+    const string Hud = "MainCanvas/HudMenu/", Modes = Hud + "GameModeDependant/", Results = "MainCanvas/RestartMenu/";
+
+    static float Num(string path) { return float.Parse(TextAt(path).Split(' ')[0], NumberStyles.Any, CultureInfo.InvariantCulture); }
+
+    static bool Shown(string line) { return Screen.Split('\n').Contains(line); }
+
+    [Fact]
+    public void J17_ThrottleSteerAndBrakeDriveTheCar()
+    {
+        StartRun("OneWayToggle");
+        Do("axis Vertical 1", "wait 20");
+        Assert.Equal("90", TextAt(Hud + "SpeedPanel/SpeedText"));
+        Assert.Equal("90", TextAt("PlayerCar/Car00/Visuals/Dashboard/Digital/Speed"));
+        Assert.True(Num(Hud + "DistancePanel/DistanceMeters") > 1);
+        Assert.Equal(4, Engine.FindPath("MapRoot").GetComponentsInChildren<UVScroller>().Length);
+        Do("axis Horizontal 1", "wait 3");
+        Assert.True(Shown("Flares/RightFlare (playing)"));
+        float dragged = Num(Hud + "SpeedPanel/SpeedText");
+        Assert.True(dragged < 90);
+        Do("axis Horizontal 0", "axis Vertical -1", "wait 3");
+        Assert.True(Num(Hud + "SpeedPanel/SpeedText") < dragged);
+    }
+
+    [Fact]
+    public void J18_TrafficSpawnsAheadAndOncomingInItsLanes()
+    {
+        StartRun("TwoWayToggle");
+        Do("axis Vertical 1", "wait 10");
+        float road = Engine.FindPath("MapRoot").transform.position.x;
+        TrafficCar[] cars = UnityEngine.Object.FindObjectsOfType<TrafficCar>();
+        Assert.Contains(cars, c => c.transform.forward.z < 0);
+        foreach (TrafficCar c in cars)
+            Assert.Equal(c.transform.forward.z < 0, c.transform.position.x - road < 0);
+        TrafficCar oncoming = cars.First(c => c.transform.forward.z < 0);
+        Do("wait 8");
+        Assert.False(oncoming.gameObject.activeSelf && oncoming.transform.forward.z < 0 && oncoming.transform.position.z < -120);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<TrafficCar>(), c => c.transform.position.z > 200);
+    }
+
+    [Fact]
+    public void J19_FastHitInTwoWayEndsTheRun()
+    {
+        StartRun("TwoWayToggle");
+        var err = new StringWriter();
+        TextWriter old = Console.Error;
+        Console.SetError(err);
+        try { Do("axis Vertical 1", "wait 60"); } finally { Console.SetError(old); }
+        Assert.Equal(GameManager.GameState.GameOver, GameManager.CurrentState);
+        Assert.NotNull(TextAt(Results + "ScoreArea/ScoreField/ScoreText"));
+        Assert.Null(TextAt(Hud + "SpeedPanel/SpeedText"));
+        Assert.DoesNotContain("couldn't be started", err.ToString());
+    }
+
+    [Fact]
+    public void J20_CloseCallScoresAndChargesNitro()
+    {
+        StartRun("OneWayToggle");
+        Do("axis Vertical 1");
+        for (int i = 0; i < 80 && TextAt(Hud + "CloseCall/CloseCallPopUp(Clone)/Text") == null; i++) Do("wait 0.5");
+        Assert.Equal("+10", TextAt(Hud + "CloseCall/CloseCallPopUp(Clone)/Text"));
+        Assert.Equal(10, GameManager.ScoreManager.CloseCallScore);
+        Do("wait 0.6");
+        Assert.True(Shown(Hud + "NitroButton/NitroRemaining fill 0.55"));
+    }
+
+    [Fact]
+    public void J21_WrongWayDistanceAndRecordMarker()
+    {
+        Boot();
+        SaveManager.SetTotalDistance("Highway", 300);
+        Do(Own);
+        Do("click MainCanvas/GameModeMenu/GameModesToggleGroup/TwoWayToggle", "click MainCanvas/GameModeMenu/BottomMenu/PlayButton", "wait 2");
+        Assert.Equal("0.3 km", TextAt("MapRoot/NewRecord(Clone)/DistanceText"));
+        Do("axis Vertical 1", "axis Horizontal -1", "wait 4");
+        Assert.NotNull(TextAt(Modes + "TwoWay/WrongWayPanel/WrongWayText"));
+        Assert.Equal(GameManager.ScoreManager.TotalScore.ToString("D7"), TextAt(Modes + "TwoWay/ScorePanel/ScoreText"));
+        Assert.Equal((GameManager.LevelManager.TotalDistance / 1000).ToString("F1", CultureInfo.InvariantCulture), TextAt(Hud + "DistancePanel/DistanceMeters"));
+    }
+
+    [Fact]
+    public void J22_SlowMotionNitroAndHorn()
+    {
+        StartRun("OneWayToggle");
+        Do("click " + Hud + "SlowTimeButton", "wait 1");
+        Assert.True(Shown(Hud + "SlowTimeButton [disabled]"));
+        Assert.Equal(0.5f, GameManager.Player.SpeedMultiplier);
+        Do("wait 8");
+        Assert.Equal(1f, GameManager.Player.SpeedMultiplier);
+        Do("press " + Hud + "NitroButton", "wait 1");
+        Assert.True(Shown("PlayerCar/Car00/Visuals/NitroSmoke (playing)"));
+        Assert.True(GameManager.Player.SpeedMultiplier > 1);
+        Assert.InRange(Find<UnityEngine.UI.Image>(Hud + "NitroButton/NitroRemaining").fillAmount, 0.3f, 0.45f);
+        Do("release " + Hud + "NitroButton", "wait 0.5");
+        Assert.False(Shown("PlayerCar/Car00/Visuals/NitroSmoke (playing)"));
+        Do("click " + Hud + "HornButton");
+        Assert.True(Engine.FindPath("PlayerCar/Car00/Visuals/LightProjectors").activeSelf);
+    }
+
+    [Fact]
+    public void J23_TimeAttackCountdownEndsWithStars()
+    {
+        StartRun("TimeAttackToggle");
+        Assert.NotNull(TextAt(Modes + "TimeAttack/RemainingTimePanel/RemainingtimeText"));
+        Do("axis Vertical 1", "wait 104");
+        Assert.Equal("Time is up", TextAt(Results + "TimeAttackRestartPanel"));
+        float score = GameManager.ScoreManager.TotalScore;
+        int stars = score < 500 ? 1 : score < 2000 ? 2 : score < 3750 ? 3 : score < 5500 ? 4 : 5;
+        for (int i = 0; i < 5; i++)
+            Assert.Equal(i < stars, Shown(Results + "ScoreArea/StarField/Star" + i + "/StarFull [x]"));
+    }
+
+    [Fact]
+    public void J24_PoliceChaseCatchScoresAndEscapesCostLives()
+    {
+        StartRun("PoliceChase");
+        const string chase = Modes + "PoliceChase/";
+        UnityEngine.Object.FindObjectOfType<RabbitCar>().DecreaseHealth(101, 0);
+        Do("wait 2.5");
+        Assert.Equal("0000001", TextAt(chase + "ScorePanel/ScoreText"));
+        Assert.True(Shown(chase + "HealthBarPanel/HealthBarRemaining fill 0.00") || Shown(chase + "HealthBarPanel/HealthBarRemaining fill -0.01"));
+        for (int lives = 3; lives > 0; lives--)
+        {
+            Assert.Equal(lives.ToString(), TextAt(chase + "LifeCountPanel/LifeCountText"));
+            for (int i = 0; i < 60 && TextAt(chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText") == null; i++) Do("wait 1");
+            Assert.Equal("5", TextAt(chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText"));
+            Do("wait 5");
+        }
+        Assert.Equal(GameManager.GameState.GameOver, GameManager.CurrentState);
+    }
+
+    [Fact]
+    public void J25_CameraCycleHelmetGlassesAndMirror()
+    {
+        StartRun("OneWayToggle");
+        const string cams = "PlayerCar/Car00/CameraController/InGameCameras/";
+        Do("click " + Hud + "CameraButton");
+        Assert.True(Shown("OuterCamera1 (camera)"));
+        Material glass = Find<Renderer>("PlayerCar/Car00/Visuals/Body/Shell").sharedMaterials.First(m => m.name.Contains("Glasses"));
+        Assert.Equal(1f, glass.color.a);
+        Do("click " + Hud + "CameraButton");
+        Assert.True(Shown(cams + "OuterCamera2 (camera)"));
+        Do("click " + Hud + "CameraButton");
+        Assert.True(Shown(cams + "HelmetCamera (camera)"));
+        Assert.Equal(0f, glass.color.a);
+        Do("click " + Hud + "PauseButton", "wait 1.1", "click MainCanvas/PauseMenu/SettingsButton", "wait 1.1",
+           "click MainCanvas/SettingsMenu/Quality/QualitySettings/LeftMirror", "click MainCanvas/SettingsMenu/BackButton", "wait 1.1",
+           "click MainCanvas/PauseMenu/ResumeButton", "wait 2");
+        Assert.True(Shown(cams + "LeftMirrorCamera (camera)"));
+    }
+
+    [Fact]
+    public void J26_PauseResumeAndAutoPause()
+    {
+        StartRun("OneWayToggle");
+        Do("click " + Hud + "PauseButton", "wait 1");
+        Assert.Equal("scene Highway (paused)", Screen.Split('\n')[0]);
+        Assert.Equal("Paused", TextAt("MainCanvas/PauseMenu/Title"));
+        Do("click MainCanvas/PauseMenu/ResumeButton", "wait 2");
+        Assert.Equal("scene Highway", Screen.Split('\n')[0]);
+        Do("axis Vertical -1", "wait 58");
+        Assert.Equal("scene Highway", Screen.Split('\n')[0]);
+        Do("wait 4");
+        Assert.Equal("scene Highway (paused)", Screen.Split('\n')[0]);
+        Assert.Equal(GameManager.GameState.Paused, GameManager.CurrentState);
+    }
+
+    [Fact]
+    public void J27_ResultsPayCoinsSaveRecordsAndDoubleByVideo()
+    {
+        StartRun("TwoWayToggle");
+        Do("axis Vertical 1", "wait 60", "wait 3");
+        int coins = int.Parse(TextAt(Results + "ScoreDetailArea/Money/EarnedCoins/CoinText"), NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
+        Assert.Equal(coins, SaveManager.CoinCount);
+        string score = TextAt(Results + "ScoreArea/ScoreField/ScoreText");
+        Assert.Equal(score, TextAt(Results + "ScoreArea/BestScore/BestScoreText"));
+        Assert.Equal("New record!", TextAt(Results + "NewTextField"));
+        Assert.Equal(GameManager.ScoreManager.TotalScore, SaveManager.GetGameModeScore("TwoWay"));
+        Assert.Equal(Mathf.CeilToInt(GameManager.LevelManager.TotalDistance), SaveManager.GetTotalDistance("Highway"));
+        Assert.NotNull(TextAt(Results + "ExperienceGained/ExpGainedText"));
+        Do("click " + Results + "ScoreDetailArea/Money/DoubleCoin/WatchVideoButton", "wait 2");
+        Assert.Equal(2 * coins, SaveManager.CoinCount);
+        Assert.NotNull(TextAt(Results + "ScoreDetailArea/Money/DoubleCoin/VideoCompleted"));
+        Do("click " + Results + "BottomMenu/RetryButton", "wait 2");
+        Assert.Equal(GameManager.GameState.Playing, GameManager.CurrentState);
+    }
+
+    [Fact]
+    public void J28_EffectsMoveTransformsAndMaterials()
+    {
+        StartRun("OneWayToggle");
+        Material road = Engine.FindPath("MapRoot").GetComponentInChildren<UVScroller>().GetComponent<Renderer>().material;
+        Transform arrow = Engine.FindPath("MapRoot/NewRecord(Clone)/Arrow").transform;
+        Vector2 offset = road.mainTextureOffset;
+        float y = arrow.localPosition.y;
+        Do("wait 0.2");
+        Assert.NotEqual(offset, road.mainTextureOffset);
+        Assert.NotEqual(y, arrow.localPosition.y);
+        Assert.InRange(arrow.localPosition.y, 2f, 2.5f);
+        Do("axis Vertical 1", "wait 20", "axis Horizontal 1", "wait 1");
+        Assert.True(Shown("Flares/RightFlare (playing)"));
+        Do("click " + Hud + "HornButton");
+        GameObject lights = Engine.FindPath("PlayerCar/Car00/Visuals/LightProjectors");
+        bool[] flashes = Enumerable.Range(0, 10).Select(i => { Do("wait 0.05"); return lights.activeSelf; }).ToArray();
+        Assert.Contains(true, flashes);
+        Assert.Contains(false, flashes);
+    }
+}
