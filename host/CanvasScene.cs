@@ -195,7 +195,6 @@ public static partial class Scenes
             l.levelID = i + 1;
             l.levelPrice = price[i];
             l.experienceUnlockLevel = experience[i];
-            l.levelImageSprite = new Sprite { name = Levels[i] };
         }
         LevelListManager lm = Add<LevelListManager>(s.gameObject);
         Btn(s, "BottomMenu/ChooseOrBuyContainer", lm.ChooseOrBuyLevel);
@@ -300,7 +299,7 @@ public static partial class Scenes
     /// <summary>HudMenu: HUD (+ ScoreManager in a level) with the panels the HUD and its mode panels find.</summary>
     static void BuildHud(Transform c, MenuManager mm, bool level)
     {
-        Transform h = Go(c, "HudMenu", typeof(MenuScreen), typeof(CanvasGroup)).transform;
+        Transform h = Go(c, "HudMenu", typeof(MenuScreen)).transform;
         Txt(h, "DistancePanel/DistanceMeters");
         Txt(h, "DistancePanel/RecordMeters");
         Txt(h, "SpeedPanel/SpeedUnitText");

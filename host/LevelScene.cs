@@ -5,7 +5,7 @@ using UnityStandardAssets.Vehicles.Car;
 
 public static partial class Scenes
 {
-    const int IgnoreRaycast = 2, Turntable = 8, PowerupLayer = 9;
+    const int IgnoreRaycast = 2, Turntable = 8;
     static readonly int[] MenuCars = { 0, 4, 11 }, CarPrices = { 0, 5000, 25000 };
 
     static void BuildMenu()
@@ -46,7 +46,6 @@ public static partial class Scenes
         foreach (float z in new[] { -120f, 1000f })
         {
             Transform g = Root(z < 0 ? "GarbageBack" : "GarbageFront", typeof(MapGarbage), typeof(Rigidbody));
-            g.GetComponent<Rigidbody>().isKinematic = true;
             Box(g, "", new Vector3(40, 10, 4), true);
             g.position = new Vector3(0, 0, z);
         }
@@ -108,7 +107,7 @@ public static partial class Scenes
     static TrafficCar TrafficCarPrefab(string name, bool rabbit, float speed)
     {
         GameObject car = Engine.CreatePrefab(name);
-        Add<Rigidbody>(car).isKinematic = true;
+        Add<Rigidbody>(car);
         // The getaway car's body is on a layer its own look-ahead ray skips. The triggers are tagged
         // "TrafficCar" so a MapGarbage recycles the whole car, and on Ignore Raycast so probes skip them.
         Box(car.transform, "TrafficCollider", new Vector3(2, 1.5f, 4.5f), false, rabbit ? "RabbitCar" : "TrafficCarCollider").gameObject.layer = rabbit ? 10 : 0;
@@ -202,7 +201,7 @@ public static partial class Scenes
         Add<VehicleCameraControllerClass>(car);
         Add<VehicleLightManager>(car);
         if (!player) return;
-        Add<Rigidbody>(car).isKinematic = true;
+        Add<Rigidbody>(car);
         Add<GaugeBar>(dash.gameObject).digitalSpeedometer = true;
         Add<VehicleAudioNew>(car).impactClip = Clip(SoundManager.carCrashAudio);
         Add<CollisionDetector>(car);
@@ -214,7 +213,6 @@ public static partial class Scenes
         Transform p = Go(list, name).transform;
         for (int i = 0; i < meshes; i++) Go(p, "Mesh" + i, typeof(MeshFilter)).GetComponent<MeshFilter>().mesh = new Mesh { name = name };
         VehiclePart part = Add<VehiclePart>(p.gameObject);
-        part.vehiclePartSprite = new Sprite { name = name };
         part.vehiclePartPrice = price;
         return part;
     }

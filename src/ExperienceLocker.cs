@@ -14,8 +14,6 @@ public class ExperienceLocker : MonoBehaviour
     {
         bool locked = GameManager.instance.ExperienceHolder.GetExperienceLevel() < requiredLevel;
         gameObject.SetActive(locked);
-        Button chooseOrBuy = transform.parent.parent.Find("BottomMenu/ChooseOrBuyContainer").GetComponent<Button>();
-        if (chooseOrBuy)
-            chooseOrBuy.interactable = !locked;
+        transform.parent.parent.Find("BottomMenu/ChooseOrBuyContainer").GetComponent<Button>().interactable = !locked;
     }
 }

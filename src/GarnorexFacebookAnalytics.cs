@@ -4,35 +4,24 @@ using Facebook.Unity;
 /// <summary>
 /// Forwards the events logged through GarnorexAnalytics to Facebook app events.
 /// </summary>
-public class GarnorexFacebookAnalytics
+public class GarnorexFacebookAnalytics : GarnorexAnalyticsForwarder
 {
-    public void Init()
-    {
-        GarnorexAnalytics analytics = GarnorexAnalytics.Instance;
-        analytics.LogInAppPurchaseIOS += LogInAppPurchase;
-        analytics.LogInAppPurchaseAndroid += LogInAppPurchase;
-        analytics.LogCustomEvent += LogCustomEvent;
-        analytics.LogEarnVirtualCurrency += LogEarnVirtualCurrency;
-        analytics.LogEarnVirtualCurrencyFromLevel += LogEarnVirtualCurrencyFromLevel;
-        analytics.LogSpendVirtualCurrency += LogSpendVirtualCurrency;
-    }
-
-    private void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
+    protected override void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
     {
         FB.LogAppEvent(AppEventName.Purchased, value, Parameters(itemCategory, itemName, currencyName));
     }
 
-    private void LogCustomEvent(string itemCategory, string itemName, float value)
+    protected override void LogCustomEvent(string itemCategory, string itemName, float value)
     {
         FB.LogAppEvent(itemCategory, value, new Dictionary<string, object> { { AppEventParameterName.Description, itemName } });
     }
 
-    private void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
     {
         FB.LogAppEvent("EarnedCredits", value, Parameters(itemCategory, itemName, virtualCurrencyName));
     }
 
-    private void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
     {
         Dictionary<string, object> parameters = Parameters(itemCategory, vehicleName, virtualCurrencyName);
         parameters.Add(AppEventParameterName.Level, itemName);
@@ -40,7 +29,7 @@ public class GarnorexFacebookAnalytics
         FB.LogAppEvent("EarnedCredits", value, parameters);
     }
 
-    private void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
     {
         Dictionary<string, object> parameters = Parameters(itemCategory, itemName, virtualCurrencyName);
         parameters.Add(AppEventParameterName.Description, vehicleName);

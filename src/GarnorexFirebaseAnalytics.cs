@@ -3,20 +3,9 @@ using Firebase.Analytics;
 /// <summary>
 /// Forwards the events logged through GarnorexAnalytics to Firebase Analytics.
 /// </summary>
-public class GarnorexFirebaseAnalytics
+public class GarnorexFirebaseAnalytics : GarnorexAnalyticsForwarder
 {
-    public void Init()
-    {
-        GarnorexAnalytics analytics = GarnorexAnalytics.Instance;
-        analytics.LogInAppPurchaseIOS += LogInAppPurchase;
-        analytics.LogInAppPurchaseAndroid += LogInAppPurchase;
-        analytics.LogCustomEvent += LogCustomEvent;
-        analytics.LogEarnVirtualCurrency += LogEarnVirtualCurrency;
-        analytics.LogEarnVirtualCurrencyFromLevel += LogEarnVirtualCurrencyFromLevel;
-        analytics.LogSpendVirtualCurrency += LogSpendVirtualCurrency;
-    }
-
-    private void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
+    protected override void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
     {
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEcommercePurchase,
             new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
@@ -26,7 +15,7 @@ public class GarnorexFirebaseAnalytics
             new Parameter(FirebaseAnalytics.ParameterValue, value));
     }
 
-    private void LogCustomEvent(string itemCategory, string itemName, float value)
+    protected override void LogCustomEvent(string itemCategory, string itemName, float value)
     {
         // Firebase event names take no spaces.
         FirebaseAnalytics.LogEvent(itemCategory.Replace(' ', '_'),
@@ -34,7 +23,7 @@ public class GarnorexFirebaseAnalytics
             new Parameter(FirebaseAnalytics.ParameterValue, value));
     }
 
-    private void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
     {
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEarnVirtualCurrency,
             new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
@@ -43,7 +32,7 @@ public class GarnorexFirebaseAnalytics
             new Parameter(FirebaseAnalytics.ParameterValue, value));
     }
 
-    private void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
     {
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEarnVirtualCurrency,
             new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),
@@ -54,7 +43,7 @@ public class GarnorexFirebaseAnalytics
             new Parameter(FirebaseAnalytics.ParameterValue, value));
     }
 
-    private void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
     {
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSpendVirtualCurrency,
             new Parameter(FirebaseAnalytics.ParameterItemCategory, itemCategory),

@@ -5,42 +5,31 @@ using UnityEngine;
 /// Forwards the events logged through GarnorexAnalytics to GameAnalytics: purchases as business
 /// events, coins as resource events, custom events as design events.
 /// </summary>
-public class GarnorexGameAnalytics
+public class GarnorexGameAnalytics : GarnorexAnalyticsForwarder
 {
-    public void Init()
-    {
-        GarnorexAnalytics analytics = GarnorexAnalytics.Instance;
-        analytics.LogInAppPurchaseIOS += LogInAppPurchase;
-        analytics.LogInAppPurchaseAndroid += LogInAppPurchase;
-        analytics.LogCustomEvent += LogCustomEvent;
-        analytics.LogEarnVirtualCurrency += LogEarnVirtualCurrency;
-        analytics.LogEarnVirtualCurrencyFromLevel += LogEarnVirtualCurrencyFromLevel;
-        analytics.LogSpendVirtualCurrency += LogSpendVirtualCurrency;
-    }
-
-    private void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
+    protected override void LogInAppPurchase(string itemCategory, string itemName, string transactionId, string currencyName, string purchaseDate, string purchaseState, float value, string receipt)
     {
         // Business amounts are in cents.
         GameAnalytics.NewBusinessEvent(currencyName, Mathf.RoundToInt(value * 100), itemCategory, itemName, "Store");
     }
 
-    private void LogCustomEvent(string itemCategory, string itemName, float value)
+    protected override void LogCustomEvent(string itemCategory, string itemName, float value)
     {
         GameAnalytics.NewDesignEvent(itemCategory + ":" + itemName, value);
     }
 
-    private void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrency(string itemCategory, string itemName, string virtualCurrencyName, float value)
     {
         GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, virtualCurrencyName, value, itemCategory, itemName);
     }
 
-    private void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogEarnVirtualCurrencyFromLevel(string itemCategory, string itemName, string gameMode, string vehicleName, string virtualCurrencyName, float value)
     {
         GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, virtualCurrencyName, value, itemCategory, itemName);
         GameAnalytics.NewDesignEvent(itemCategory + ":" + gameMode + ":" + vehicleName, value);
     }
 
-    private void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
+    protected override void LogSpendVirtualCurrency(string itemCategory, string itemName, string vehicleName, string virtualCurrencyName, float value)
     {
         GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, virtualCurrencyName, value, itemCategory, itemName);
     }

@@ -38,8 +38,7 @@ public class MenuScreen : MonoBehaviour
     private void Fade(float alpha, float duration, Callback callback)
     {
         // A new fade replaces a running one, so a screen hidden and shown again at once stays on.
-        if (fadeTween != null)
-            SimpleTweener.RemoveTween(fadeTween);
+        SimpleTweener.RemoveTween(fadeTween);
         fadeTween = SimpleTweener.AddTween(() => canvasGroup.alpha, x => canvasGroup.alpha = x, alpha, duration).OnCompleted(() =>
         {
             fadeTween = null;

@@ -41,9 +41,7 @@ public class PlayerControl : MonoBehaviour
 
     void Start()
     {
-        GameObject crossPlatform = GameObject.Find("CrossPlatform");
-        if (crossPlatform != null)
-            crossPlatformManager = crossPlatform.GetComponent<CrossPlatformManager>();
+        crossPlatformManager = GameObject.Find("CrossPlatform").GetComponent<CrossPlatformManager>();
         autoSpeed = SaveManager.GetAutoSpeedOption();
     }
 
@@ -53,8 +51,8 @@ public class PlayerControl : MonoBehaviour
         if (GameManager.CurrentState != GameManager.GameState.Playing)
             return;
 
-        float horizontal = crossPlatformManager != null ? crossPlatformManager.GetAxis("Horizontal") : 0;
-        float vertical = crossPlatformManager != null ? crossPlatformManager.GetAxis("Vertical") : 0;
+        float horizontal = crossPlatformManager.GetAxis("Horizontal");
+        float vertical = crossPlatformManager.GetAxis("Vertical");
 
         // Auto brake brakes fully; a barrier's drag brakes gently down to 40; auto speed holds the throttle unless braking.
         float throttle = autoSpeed && vertical >= 0 ? 1 : vertical;

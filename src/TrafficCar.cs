@@ -1,7 +1,7 @@
 // A traffic car prefab root (with a Rigidbody) that GamePlayController spawns. Children: "TrafficCollider"
 // (BoxCollider tagged TrafficCarCollider, RabbitCar's tagged RabbitCar, on a layer of the car masks), a SideChecker
 // with a left and a right probe child one lane (3.8) aside, the LogicCollision trigger ahead, the close-call trigger,
-// and optional "BrakeLights" and "Flashers" objects. It leaves MapRoot and keeps its lane under MapRoot's x itself.
+// and the "BrakeLights" and "Flashers" objects. It leaves MapRoot and keeps its lane under MapRoot's x itself.
 using System.Collections;
 using UnityEngine;
 
@@ -133,7 +133,7 @@ public class TrafficCar : MonoBehaviour
         if (target < laneMin || target >= laneMax)
             return false;
         bool towardRight = (side > 0) == (direction > 0);
-        if (sideChecker != null && (towardRight ? sideChecker.AnyCarOnRight() : sideChecker.AnyCarOnLeft()))
+        if (towardRight ? sideChecker.AnyCarOnRight() : sideChecker.AnyCarOnLeft())
             return false;
         lane = target;
         instanceIEnumMovePosition = MovePosition(lanes[target]);
@@ -216,8 +216,6 @@ public class TrafficCar : MonoBehaviour
 
     void Show(string child, bool on)
     {
-        Transform t = transform.Find(child);
-        if (t != null)
-            t.gameObject.SetActive(on);
+        transform.Find(child).gameObject.SetActive(on);
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
+        public bool loop;
         bool running, paused;
         float startedAt, position;
 
@@ -44,7 +44,6 @@ namespace UnityEngine.Audio
         public AudioMixerSnapshot activeSnapshot; // stand-in's own: the snapshot last transitioned to
 
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
-        public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
         public AudioMixerSnapshot FindSnapshot(string name)
         {
             if (!snapshots.TryGetValue(name, out var s)) snapshots[name] = s = new AudioMixerSnapshot { name = name, audioMixer = this };

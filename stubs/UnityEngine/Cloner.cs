@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly Assembly stubs = typeof(Object).Assembly;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -28,8 +28,7 @@ namespace UnityEngine
                 copy.name = srcGo.name + "(Clone)";
                 foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-                if (parent != null) copy.transform.SetParent(parent, false);
-                if (parent == null && !position.HasValue) { position = srcGo.transform.position; rotation = srcGo.transform.rotation; }
+                if (!position.HasValue) { position = srcGo.transform.position; rotation = srcGo.transform.rotation; }
                 if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
             }
             finally { Core.defer--; }

@@ -20,7 +20,6 @@ namespace UnityEngine
             SceneManager.Clear();
             Resources.assets.Clear();
             Physics.Clear();
-            LayerMask.ResetNames();
             Errors.Clear(); OpenedUrls.Clear(); QuitRequested = false;
             Input.touches.Clear();
             Application.platform = RuntimePlatform.Android; Application.systemLanguage = SystemLanguage.English;
@@ -66,12 +65,12 @@ namespace UnityEngine
             if (button != null && button.enabled && button.interactable && groups) { taken = true; button.onClick.Invoke(); }
             var toggle = target.GetComponent<UI.Toggle>();
             if (toggle != null && toggle.enabled && toggle.interactable && groups) { taken = true; toggle.isOn = !toggle.isOn; }
-            return Pointer<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData { pointerPress = target })) || taken;
+            return Pointer<IPointerClickHandler>(target, h => h.OnPointerClick(new PointerEventData())) || taken;
         }
 
         /// <summary>Pointer down / up on a UI object: IPointerDownHandler / IPointerUpHandler.</summary>
-        public static bool PointerDown(GameObject target) { return Pointer<IPointerDownHandler>(target, h => h.OnPointerDown(new PointerEventData { pointerPress = target })); }
-        public static bool PointerUp(GameObject target) { return Pointer<IPointerUpHandler>(target, h => h.OnPointerUp(new PointerEventData { pointerPress = target })); }
+        public static bool PointerDown(GameObject target) { return Pointer<IPointerDownHandler>(target, h => h.OnPointerDown(new PointerEventData())); }
+        public static bool PointerUp(GameObject target) { return Pointer<IPointerUpHandler>(target, h => h.OnPointerUp(new PointerEventData())); }
 
         // Active, and no CanvasGroup above it blocks raycasts.
         static bool Reachable(GameObject target)
@@ -120,15 +119,8 @@ namespace UnityEngine
         /// <summary>The root objects of the loaded scene(s) and the DontDestroyOnLoad ones.</summary>
         public static List<GameObject> Roots() { return Core.roots.FindAll(r => !r.destroyed && r.kind != GameObject.Kind.Prefab); }
 
-        // Added for the host and tests: what Application.OpenURL / Quit were asked, the layer names the
-        // project defines (Unity's built-in ones are there already), and OnApplicationPause.
+        // Added for the host and tests: what Application.OpenURL / Quit were asked.
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested;
-        public static void NameLayer(int layer, string name) { LayerMask.names[layer] = name; }
-        public static void SendApplicationPause(bool paused)
-        {
-            foreach (var b in Core.behaviours.ToArray())
-                if (!b.destroyed && b.awoken && b.gameObject.Live) Core.Send(b, "OnApplicationPause", paused);
-        }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
         internal bool Live { get { return !destroyed && transform.root.gameObject.kind != Kind.Prefab; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool CompareTag(string t) { return tag == t; }
         public void SetActive(bool value)
         {
             if (active == value) return;

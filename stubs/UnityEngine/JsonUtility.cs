@@ -54,12 +54,11 @@ namespace UnityEngine
             return obj;
         }
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint })) Write(w, obj, obj.GetType());
+            using (var w = new Utf8JsonWriter(ms)) Write(w, obj, obj.GetType());
             return Encoding.UTF8.GetString(ms.ToArray());
         }
 

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches[index]; }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
     public enum SystemLanguage { English, French, German, Italian, Portuguese, Russian, Spanish, Turkish, Unknown }
 
     public static class Application
@@ -74,7 +74,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { if (!loaded) Load(file); return values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (!loaded) Load(file); values.Remove(key); Write(); }
-        public static void DeleteAll() { if (!loaded) Load(file); values.Clear(); Write(); }
         public static void Save() { }
     }
 }

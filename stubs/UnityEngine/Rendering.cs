@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh, sharedMesh;
+        public Mesh mesh;
     }
 
     // Like Unity, reading material(s) first gives the renderer its own copies named "<name> (Instance)".
@@ -34,7 +34,6 @@ namespace UnityEngine
         [SerializeField] Material[] shared = new Material[0];
         [NonSerialized] bool own; // a copy made by Instantiate makes its own instances again
         public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); own = false; } }
-        public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
         public Material[] materials
         {
             get

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return ut; } }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount;
     }
 
     public static class Debug
@@ -96,7 +95,7 @@ namespace UnityEngine
             if (r is IEnumerator routine && c is MonoBehaviour b) StartCoroutine(b, routine, message);
         }
 
-        // Sends a message to every awake script of a live object (used for physics and OnApplicationPause).
+        // Sends a message to every awake script of a live object (used for physics).
         internal static void SendToObject(GameObject go, string message, params object[] args)
         {
             foreach (var c in go.components.ToArray())
@@ -252,7 +251,6 @@ namespace UnityEngine
         internal static void Step()
         {
             frame++;
-            Time.frameCount = frame;
             Time.udt = Engine.FrameTime; Time.dt = Engine.FrameTime * Time.timeScale;
             Time.t += Time.dt; Time.ut += Time.udt;
             SceneManager.DoPendingLoad();
@@ -285,7 +283,7 @@ namespace UnityEngine
             foreach (var r in roots) foreach (var g in r.transform.Walk(true)) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             roots.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); destroys.Clear();
             defer = 0; frame = 0; fixedTime = 0;
-            Time.dt = Time.udt = Time.t = Time.ut = 0; Time.timeScale = 1f; Time.frameCount = 0; Time.inFixed = false;
+            Time.dt = Time.udt = Time.t = Time.ut = 0; Time.timeScale = 1f; Time.inFixed = false;
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task task;
@@ -37,9 +37,7 @@ namespace UnityEngine
         // Waits for the answer here so a run takes the same frames whatever the network's speed.
         public override bool keepWaiting { get { task.Wait(TimeSpan.FromSeconds(15)); return !isDone; } }
         public string error { get { return isDone ? err : null; } }
-        public byte[] bytes { get { return isDone ? data : new byte[0]; } }
         public string text { get { return isDone && data != null ? System.Text.Encoding.UTF8.GetString(data) : ""; } }
-        public void Dispose() { }
     }
 }
 
