@@ -177,6 +177,7 @@ public class RunJobTests : GameTest
     [Fact]
     public void J27_ResultsPayCoinsSaveRecordsAndDoubleByVideo()
     {
+        Social.ReportedScores.Clear();
         StartRun("TwoWayToggle");
         Do("axis Vertical 1", "wait 60", "wait 3");
         int coins = int.Parse(TextAt(Results + "ScoreDetailArea/Money/EarnedCoins/CoinText"), NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
@@ -185,6 +186,7 @@ public class RunJobTests : GameTest
         Assert.Equal(score, TextAt(Results + "ScoreArea/BestScore/BestScoreText"));
         Assert.Equal("New record!", TextAt(Results + "NewTextField"));
         Assert.Equal(GameManager.ScoreManager.TotalScore, SaveManager.GetGameModeScore("TwoWay"));
+        Assert.Equal(("LEADERBOARD_ID_TWO_WAY", (long)GameManager.ScoreManager.TotalScore), Social.ReportedScores.Single());
         Assert.Equal(Mathf.CeilToInt(GameManager.LevelManager.TotalDistance), SaveManager.GetTotalDistance("Highway"));
         Assert.NotNull(TextAt(Results + "ExperienceGained/ExpGainedText"));
         Do("click " + Results + "ScoreDetailArea/Money/DoubleCoin/WatchVideoButton", "wait 2");
