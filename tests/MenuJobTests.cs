@@ -238,6 +238,11 @@ public class MenuJobTests : GameTest
         Assert.Contains(s + "Quality/QualitySettings/RightMirror/Background/Checkmark [x]", Screen);
         Assert.True(SaveManager.GetAutoSpeedOption() && SaveManager.GetCameraOption(0) && !SaveManager.GetCameraOption(1));
         Assert.Equal(4, QualitySettings.GetQualityLevel());
+        Do("click " + s + "BackButton", "wait 1.5");
+        Do(Own);
+        Do("click MainCanvas/GameModeMenu/BottomMenu/PlayButton", "wait 5");   // no throttle: auto speed drives
+        Assert.Equal("mph", TextAt("MainCanvas/HudMenu/SpeedPanel/SpeedUnitText"));
+        Assert.True(int.Parse(TextAt("MainCanvas/HudMenu/SpeedPanel/SpeedText")) > 0);
     }
 
     [Fact]

@@ -23,8 +23,12 @@ public class RunJobTests : GameTest
         Assert.Equal("90", TextAt("PlayerCar/Car00/Visuals/Dashboard/Digital/Speed"));
         Assert.True(Num(Hud + "DistancePanel/DistanceMeters") > 1);
         Assert.Equal(4, Engine.FindPath("MapRoot").GetComponentsInChildren<UVScroller>().Length);
+        VehicleAudioNew audio = GameManager.Player.GetComponent<VehicleAudioNew>();
+        Assert.Equal(3, audio.simulatedGear);   // 80-120 km/h
+        Assert.Equal(audio.simulatedEngineRpm * 0.032f, Find<Transform>("PlayerCar/Car00/Visuals/Dashboard/RpmNeedle").eulerAngles.y, 0);
         Do("axis Horizontal 1", "wait 3");
         Assert.True(Shown("Flares/RightFlare (playing)"));
+        Assert.Equal("CarCrash_2", Find<AudioSource>("PlayerCar/Car00/Audio/Impact").clip.name);
         float dragged = Num(Hud + "SpeedPanel/SpeedText");
         Assert.True(dragged < 90);
         Do("axis Horizontal 0", "axis Vertical -1", "wait 3");
@@ -104,6 +108,12 @@ public class RunJobTests : GameTest
         Assert.False(Shown("PlayerCar/Car00/Visuals/NitroSmoke (playing)"));
         Do("click " + Hud + "HornButton");
         Assert.True(Engine.FindPath("PlayerCar/Car00/Visuals/LightProjectors").activeSelf);
+        GameObject coin = UnityEngine.Object.FindObjectsOfType<PowerupSpawner>().First(p => !(p is Block)).powerupPrefabs[0].Spawn();
+        coin.transform.parent = GameManager.LevelManager.MapRoot;
+        coin.transform.position = new Vector3(0, 0.5f, 20);
+        Do("axis Vertical 1", "wait 3");
+        Assert.False(coin.activeSelf);   // driven over: collected for its 500 coins
+        Assert.Equal(500, SaveManager.CoinCount);
     }
 
     [Fact]
@@ -124,6 +134,10 @@ public class RunJobTests : GameTest
     {
         StartRun("PoliceChase");
         const string chase = Modes + "PoliceChase/";
+        RabbitCar rabbit = UnityEngine.Object.FindObjectOfType<RabbitCar>();
+        Do("wait 1");
+        Assert.True(rabbit.gameObject.activeInHierarchy && rabbit.transform.localPosition.z > 0);
+        Assert.Equal(rabbit.transform.localPosition.z.ToString(), TextAt(chase + "DistanceWithThiefPanel/RemainingDistanceText"));
         UnityEngine.Object.FindObjectOfType<RabbitCar>().DecreaseHealth(101, 0);
         Do("wait 2.5");
         Assert.Equal("0000001", TextAt(chase + "ScorePanel/ScoreText"));
@@ -165,13 +179,17 @@ public class RunJobTests : GameTest
         Do("click " + Hud + "PauseButton", "wait 1");
         Assert.Equal("scene Highway (paused)", Screen.Split('\n')[0]);
         Assert.Equal("Paused", TextAt("MainCanvas/PauseMenu/Title"));
+        SoundManager sound = SoundManager.instance;
+        Assert.Same(sound.paused, sound.masterMixer.activeSnapshot);
         Do("click MainCanvas/PauseMenu/ResumeButton", "wait 2");
         Assert.Equal("scene Highway", Screen.Split('\n')[0]);
+        Assert.Same(sound.unpaused, sound.masterMixer.activeSnapshot);
         Do("axis Vertical -1", "wait 58");
         Assert.Equal("scene Highway", Screen.Split('\n')[0]);
         Do("wait 4");
         Assert.Equal("scene Highway (paused)", Screen.Split('\n')[0]);
         Assert.Equal(GameManager.GameState.Paused, GameManager.CurrentState);
+        Assert.Same(sound.paused, sound.masterMixer.activeSnapshot);
     }
 
     [Fact]
