@@ -26,6 +26,7 @@ public static partial class Scenes
         Transform cars = Go(turntable, "3DVehicles").transform;
         for (int i = 0; i < MenuCars.Length; i++) Car(cars, MenuCars[i], CarPrices[i], false);
         Add<Vehicle3DList>(cars.gameObject);
+        Place(Root("ShowroomSign", typeof(ActRotatorExample)).gameObject, 4, 2, 2);
 
         BuildSoundManager();
         BuildCrossPlatform();

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
 public class RunJobTests : GameTest
@@ -39,6 +40,16 @@ public class RunJobTests : GameTest
     public void J18_TrafficSpawnsAheadAndOncomingInItsLanes()
     {
         StartRun("TwoWayToggle");
+        GamePlayController gpc = UnityEngine.Object.FindObjectOfType<GamePlayController>();
+        TrafficCar slow = gpc.trafficCars2[0].Spawn(), fast = gpc.trafficCars2[0].Spawn();
+        foreach (TrafficCar c in new[] { slow, fast }) c.SetSuitablePositionsReturnRandomVal(new[] { 5.6f }, 0, 1);
+        slow.transform.position = new Vector3(0, 0, 45);
+        fast.transform.position = new Vector3(0, 0, 30);
+        slow.ChangeSpeed(30);
+        fast.ChangeSpeed(60);
+        Do("wait 1");   // closing at 15 a second, its look-ahead reaches the slow car: 2 below it, brake lights on
+        Assert.Equal(28, fast.actualSpeed);
+        Assert.True(fast.transform.Find("BrakeLights").gameObject.activeSelf);
         Do("axis Vertical 1", "wait 10");
         float road = Engine.FindPath("MapRoot").transform.position.x;
         TrafficCar[] cars = UnityEngine.Object.FindObjectsOfType<TrafficCar>();
@@ -217,7 +228,13 @@ public class RunJobTests : GameTest
     [Fact]
     public void J28_EffectsMoveTransformsAndMaterials()
     {
-        StartRun("OneWayToggle");
+        Boot();
+        Transform sign = Find<Transform>("ShowroomSign");
+        float turned = sign.eulerAngles.y;
+        Do("wait 1");
+        Assert.Equal(turned + 5, sign.eulerAngles.y, 1);   // 5 degrees a second
+        Do(Own);
+        Do("click MainCanvas/GameModeMenu/BottomMenu/PlayButton", "wait 2");
         Material road = Engine.FindPath("MapRoot").GetComponentInChildren<UVScroller>().GetComponent<Renderer>().material;
         Transform arrow = Engine.FindPath("MapRoot/NewRecord(Clone)/Arrow").transform;
         Vector2 offset = road.mainTextureOffset;
@@ -233,5 +250,18 @@ public class RunJobTests : GameTest
         bool[] flashes = Enumerable.Range(0, 10).Select(i => { Do("wait 0.05"); return lights.activeSelf; }).ToArray();
         Assert.Contains(true, flashes);
         Assert.Contains(false, flashes);
+        const string v = "PlayerCar/Car00/Visuals/";
+        Find<CarController>("PlayerCar/Car00").CurrentSteerAngle = 20;
+        Transform wheel = Find<Transform>(v + "Caliper FL"), body = Find<Transform>(v + "Body");
+        float rest = body.localPosition.y;
+        wheel.localPosition += new Vector3(0, 0.05f, 0);   // as the wheel's spring would
+        GameObject skid = Engine.FindPath(v + "Caliper RL/SkidMark");
+        Do("wait 0.1");
+        Assert.Equal(20, Find<Transform>(v + "Mudguard").localRotation.eulerAngles.y, 3);
+        Assert.Equal(rest + 0.05f, body.localPosition.y, 4);
+        Assert.True(skid != null);
+        Find<Transform>(v + "Caliper RL").parent = null;   // the wheel gone, its skid mark goes
+        Do("wait 0.1");
+        Assert.True(skid == null);
     }
 }

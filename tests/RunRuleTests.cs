@@ -78,6 +78,17 @@ public class RunRuleTests : GameTest
         TrafficCar car = Object.FindObjectOfType<GamePlayController>().trafficCars2[0].Spawn();
         car.SetSuitablePositionsReturnRandomVal(new[] { 1.8f + dx }, 0, 1);
         car.transform.position = new Vector3(dx, 0, z);
+        float x = GameManager.LevelManager.MapRoot.position.x;
+        Engine.Step();
+        if (steer != 0)
+        {   // side hit: the barrier lock holds the road 0.1 s against steering into the car
+            GameManager.Player.AutoSteer = -steer;
+            Do("wait 0.09");
+            Assert.Equal(x, GameManager.LevelManager.MapRoot.position.x);
+            Do("wait 0.1");
+            Assert.True(GameManager.LevelManager.MapRoot.position.x < x);
+            GameManager.Player.AutoSteer = steer;
+        }
         Do("wait 0.1");
         Assert.Equal(over ? GameManager.GameState.GameOver : GameManager.GameState.Playing, GameManager.CurrentState);
         Assert.Equal(!over, GameManager.Player.AutoBreak);
