@@ -323,7 +323,8 @@ public static partial class Scenes
         foreach (string m in new[] { "OneWay", "TwoWay", "TimeAttack", "PoliceChase", "FreeMode" })
             Off(Go(modes, m));
         HUD hud = Add<HUD>(h.gameObject);
-        Btn(h, "CameraButton", hud.CycleCamera, "Camera");
+        // The view picked is kept for the next run.
+        Btn(h, "CameraButton", hud.CycleCamera, "Camera").onClick.AddListener(() => GameManager.Player.VehicleCameraController.SaveCameraSetting());
         Btn(h, "PauseButton", mm.PauseGame, "Pause");
         if (!level) return;
         Add<ScoreManager>(h.gameObject);

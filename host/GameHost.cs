@@ -4,7 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -14,7 +16,7 @@ public static class GameHost
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly HashSet<string> Marks = new HashSet<string> { "Full", "Checkmark", "CheckImage", "Pressed", "StarFull" };
 
-    static int urlsShown;
+    static int urlsShown, interstitialsShown, videosShown, leaderboardsShown, achievementsShown;
 
     /// <summary>Resets the engine with the given prefs file (and the phone's language), registers the scenes and loads the splash.</summary>
     public static void Boot(string prefsFile, SystemLanguage language = SystemLanguage.English)
@@ -25,19 +27,25 @@ public static class GameHost
         CrossPlatformInputManager.SetAxis("Vertical", 0);
         Application.systemLanguage = language;
         urlsShown = 0;
+        interstitialsShown = InterstitialAd.Shown.Count; videosShown = Advertisement.Shown.Count;
+        leaderboardsShown = Social.LeaderboardUIShown; achievementsShown = Social.AchievementsUIShown;
         Scenes.Register();
         Engine.LoadFirstScene(Scenes.Splash);
         Engine.Step();
     }
 
-    /// <summary>Runs one command line; returns what it prints (empty when nothing), then the URLs opened and a quit.</summary>
+    /// <summary>Runs one command line; returns what it prints (empty when nothing), then the URLs, ads and
+    /// game-service screens opened, and a quit.</summary>
     public static string Execute(string line)
     {
-        string output = Run(line);
-        for (; urlsShown < Engine.OpenedUrls.Count; urlsShown++)
-            output += (output.Length > 0 ? "\n" : "") + "opened " + Engine.OpenedUrls[urlsShown];
-        if (Engine.QuitRequested) output += (output.Length > 0 ? "\n" : "") + "the game quit";
-        return output;
+        var lines = new List<string> { Run(line) };
+        for (; urlsShown < Engine.OpenedUrls.Count; urlsShown++) lines.Add("opened " + Engine.OpenedUrls[urlsShown]);
+        for (; interstitialsShown < InterstitialAd.Shown.Count; interstitialsShown++) lines.Add("interstitial ad shown: " + InterstitialAd.Shown[interstitialsShown]);
+        for (; videosShown < Advertisement.Shown.Count; videosShown++) lines.Add("video ad shown: " + Advertisement.Shown[videosShown]);
+        for (; leaderboardsShown < Social.LeaderboardUIShown; leaderboardsShown++) lines.Add("opened leaderboard");
+        for (; achievementsShown < Social.AchievementsUIShown; achievementsShown++) lines.Add("opened achievements");
+        if (Engine.QuitRequested) lines.Add("the game quit");
+        return string.Join("\n", lines.FindAll(l => l.Length > 0));
     }
 
     static string Run(string line)
@@ -92,11 +100,12 @@ public static class GameHost
         return "";
     }
 
-    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark, disabled button, camera and playing effect.</summary>
+    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark, disabled button, camera and playing effect, and the banner ad.</summary>
     public static string Show()
     {
         var sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + (Time.timeScale == 0 ? " (paused)" : "") + "\n");
         foreach (GameObject root in Engine.Roots()) Render(root.transform, root.name, sb);
+        if (BannerView.Visible) sb.Append("banner ad (showing)\n");
         return sb.ToString().TrimEnd('\n');
     }
 

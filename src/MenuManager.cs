@@ -25,6 +25,8 @@ public class MenuManager : MonoBehaviour
 
     void Start()
     {
+        // The store's reward labels follow the remote settings once they are converted (null leaves them).
+        ((StoreMenu)menuSystem.StoreMenu).SetProductRewards(GarnorexJSONReader.Instance.GarnorexDataConverter.InAppRewards);
         // GameManager has started the run by now when this is a level scene.
         menuSystem.ShowScreen(GameManager.CurrentState == GameManager.GameState.Playing ? menuSystem.HudMenu : menuSystem.MainMenu);
     }

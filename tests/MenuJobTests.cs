@@ -200,8 +200,8 @@ public class MenuJobTests : GameTest
         Do("click " + modes + "TwoWayToggle");
         Assert.Contains(modes + "TwoWayToggle/Background/Checkmark [x]", Screen);
         Assert.DoesNotContain(modes + "OneWayToggle/Background/Checkmark [x]", Screen);
-        Assert.True(UnityEngine.Engine.Click(UnityEngine.Engine.FindPath("MainCanvas/GameModeMenu/BottomMenu/PlayButton")));
-        Assert.True(Active("MainCanvas/LoadingScreen"));
+        Do("click MainCanvas/GameModeMenu/BottomMenu/PlayButton");
+        Assert.Equal("Loading...", TextAt("MainCanvas/LoadingScreen/LoadingText"));   // the level loads a frame later
         Do("wait 2");
         Assert.StartsWith("scene Highway", Screen);
         Assert.Equal(GameManager.GameMode.TwoWay, GameManager.gameMode);
@@ -314,9 +314,7 @@ public class MenuJobTests : GameTest
         Assert.InRange(shown, 1, 1999);
         Do("wait 1");
         Assert.Equal("2,000", TextAt(Coins));
-        int boards = Social.LeaderboardUIShown, achievements = Social.AchievementsUIShown;
-        Do("click MainCanvas/TopMenu/TopLeftMenu/LeaderboardButton", "click MainCanvas/TopMenu/TopLeftMenu/AchievementsButton");
-        Assert.Equal(boards + 1, Social.LeaderboardUIShown);
-        Assert.Equal(achievements + 1, Social.AchievementsUIShown);
+        Assert.Equal("opened leaderboard\nopened achievements",
+            Do("click MainCanvas/TopMenu/TopLeftMenu/LeaderboardButton", "click MainCanvas/TopMenu/TopLeftMenu/AchievementsButton"));
     }
 }

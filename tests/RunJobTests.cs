@@ -131,7 +131,15 @@ public class RunJobTests : GameTest
     public void J23_TimeAttackCountdownEndsWithStars()
     {
         StartRun("TimeAttackToggle");
+        UnityEngine.UI.Image bar = Find<UnityEngine.UI.Image>(Modes + "TimeAttack/RemainingTimePanel/SlowTimeRemaining");
         Assert.NotNull(TextAt(Modes + "TimeAttack/RemainingTimePanel/RemainingtimeText"));
+        // The countdown stands still behind the pause screen, which still fades in and out.
+        float left = bar.fillAmount;
+        Do("click " + Hud + "PauseButton", "wait 30");
+        Assert.Equal("Paused", TextAt("MainCanvas/PauseMenu/Title"));
+        Assert.Equal(left, bar.fillAmount);
+        Do("click MainCanvas/PauseMenu/ResumeButton", "wait 1");
+        Assert.Null(TextAt("MainCanvas/PauseMenu/Title"));
         Do("axis Vertical 1", "wait 104");
         Assert.Equal("Time is up", TextAt(Results + "TimeAttackRestartPanel"));
         float score = GameManager.ScoreManager.TotalScore;
@@ -148,7 +156,8 @@ public class RunJobTests : GameTest
         RabbitCar rabbit = UnityEngine.Object.FindObjectOfType<RabbitCar>();
         Do("wait 1");
         Assert.True(rabbit.gameObject.activeInHierarchy && rabbit.transform.localPosition.z > 0);
-        Assert.Equal(rabbit.transform.localPosition.z.ToString(), TextAt(chase + "DistanceWithThiefPanel/RemainingDistanceText"));
+        // The gap shown is the one the getaway car had at its own update this frame.
+        Assert.InRange(float.Parse(TextAt(chase + "DistanceWithThiefPanel/RemainingDistanceText")), rabbit.transform.localPosition.z - 1, rabbit.transform.localPosition.z + 1);
         UnityEngine.Object.FindObjectOfType<RabbitCar>().DecreaseHealth(101, 0);
         Do("wait 2.5");
         Assert.Equal("0000001", TextAt(chase + "ScorePanel/ScoreText"));
@@ -181,6 +190,9 @@ public class RunJobTests : GameTest
            "click MainCanvas/SettingsMenu/Quality/QualitySettings/LeftMirror", "click MainCanvas/SettingsMenu/BackButton", "wait 1.1",
            "click MainCanvas/PauseMenu/ResumeButton", "wait 2");
         Assert.True(Shown(cams + "LeftMirrorCamera (camera)"));
+        // The view picked last (the helmet) is kept for the next run.
+        Do("click " + Hud + "PauseButton", "wait 1.1", "click MainCanvas/PauseMenu/RetryButton", "wait 2");
+        Assert.True(Shown(cams + "HelmetCamera (camera)"));
     }
 
     [Fact]

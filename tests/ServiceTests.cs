@@ -18,7 +18,7 @@ using Xunit;
 
 public class ServiceTests : GameTest
 {
-    const string Store = "MainCanvas/StoreMenu/ScrollRectPaid/ContentPanel/InAppItem4/ItemText";
+    const string Rewards = "MainCanvas/StoreMenu/ScrollRectPaid/ContentPanel/InAppItem", Store = Rewards + "4/ItemText";
     const string NormalAd = "YOUR_INTERSTITIAL_AD_UNIT_ID", HouseAd = "YOUR_HOUSE_AD_UNIT_ID";
     static GarnorexDataConverter Settings { get { return GarnorexJSONReader.Instance.GarnorexDataConverter; } }
 
@@ -32,6 +32,7 @@ public class ServiceTests : GameTest
             Assert.Equal((80, 60, 25, true), (Settings.NormalInterstitialPercentage, Settings.TimeAttackInterstitialPercentage, Settings.HouseAdInterstitialPercentage, Settings.BannerEnabler));
             Do("click MainCanvas/MainMenu/StoreButton", "wait 1.5");
             Assert.Equal("Remove ads", TextAt(Store));
+            Assert.Equal("150,000", TextAt(Rewards + "0/ImageAndCoinText/TextAndCoinIcon/CoinValueText"));
             Assert.Equal(7, SaveManager.GetJSONVersion());
             // The saved version makes the next launch skip the same file: the defaults stay.
             Boot();
@@ -52,13 +53,15 @@ public class ServiceTests : GameTest
             InterstitialAd.Shown.Clear();
             Do(Own);
             Do("click MainCanvas/GameModeMenu/GameModesToggleGroup/TwoWayToggle", "click MainCanvas/GameModeMenu/BottomMenu/PlayButton", "wait 2");
-            Assert.True(BannerView.Visible);
+            Assert.EndsWith("banner ad (showing)", Screen);
             Do("axis Vertical 1", "axis Horizontal -1", "wait 0.6", "axis Horizontal 0");
             const string results = "MainCanvas/RestartMenu/ScoreArea/ScoreField/ScoreText";
-            for (int i = 0; i < 60 && TextAt(results) == null; i++) Do("wait 1");
-            Do("wait 1.5");
+            string printed = "";
+            for (int i = 0; i < 60 && TextAt(results) == null; i++) printed += Do("wait 1");
+            printed += Do("wait 1.5");
             Assert.NotNull(TextAt(results));
             Assert.Equal(new[] { HouseAd }, InterstitialAd.Shown);
+            Assert.Equal("interstitial ad shown: " + HouseAd, printed);
         }
     }
 

@@ -4,7 +4,8 @@ using UnityEngine;
 namespace SimpleTween {
 	/// <summary>
 	/// Builds tweens from the getter's current value to the target; the hidden TweenRunner made on
-	/// first use ticks them every frame on unscaled time, so they run while the game is paused.
+	/// first use ticks them every frame on game time; one made while time is stopped runs on unscaled
+	/// time, so the menus shown on pause animate while game tweens stand still.
 	/// </summary>
 	public static class SimpleTweener {
 		static TweenRunner runner;
@@ -23,6 +24,7 @@ namespace SimpleTween {
 				UnityEngine.Object.DontDestroyOnLoad(go);
 				runner = go.AddComponent<TweenRunner>();
 			}
+			tween.unscaled = Time.timeScale == 0;
 			runner.tweens.Add(tween);
 			return tween;
 		}

@@ -7,14 +7,15 @@ namespace SimpleTween {
 	public enum Easing { EaseLinear, EaseIn, EaseOut, EaseKick }
 
 	/// <summary>
-	/// Counts unscaled time: the delay first, then the duration. Each tick hands the eased blend to
+	/// Counts game time, or unscaled time when made while time is stopped (a menu on the pause
+	/// screen): the delay first, then the duration. Each tick hands the eased blend to
 	/// SetValue; the last tick gives exactly 1 (0 for a kick), then OnCompleted fires once.
 	/// </summary>
 	public abstract class Tween {
 		float duration, delay, time;
 		Easing easing = Easing.EaseLinear;
 		Callback completed;
-		internal bool removed;
+		internal bool removed, unscaled;
 
 		protected Tween () {}
 		protected Tween (float duration) {

@@ -8,9 +8,8 @@ namespace SimpleTween {
 
 		void Update () {
 			// A copy, since callbacks may add or remove tweens while ticking.
-			float dt = Time.unscaledDeltaTime;
 			foreach (Tween tween in tweens.ToArray()) {
-				if (!tween.removed && tween.Tick(dt)) {
+				if (!tween.removed && tween.Tick(tween.unscaled ? Time.unscaledDeltaTime : Time.deltaTime)) {
 					tween.removed = true;
 					tweens.Remove(tween);
 					tween.Complete();

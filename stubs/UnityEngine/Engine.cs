@@ -44,7 +44,7 @@ namespace UnityEngine
 
         /// <summary>One frame: pending scene load, Start of new behaviours, FixedUpdate and physics
         /// (trigger/collision enter), Update, coroutines, LateUpdate, end of frame, delayed
-        /// destroys. Time advances by FrameTime (scaled by Time.timeScale for Time.deltaTime).</summary>
+        /// destroys, a due async scene load. Time advances by FrameTime (scaled by Time.timeScale for Time.deltaTime).</summary>
         public static void Step() { Core.Step(); }
 
         /// <summary>Steps frames until the given unscaled seconds have passed.</summary>

@@ -253,7 +253,7 @@ namespace UnityEngine
             frame++;
             Time.udt = Engine.FrameTime; Time.dt = Engine.FrameTime * Time.timeScale;
             Time.t += Time.dt; Time.ut += Time.udt;
-            SceneManager.DoPendingLoad();
+            SceneManager.DoPendingLoad(false);
             Each("Start", b => { if (b.started) return false; b.started = true; return true; });
             if (Time.timeScale > 0)
             {
@@ -275,6 +275,7 @@ namespace UnityEngine
                 if (d.Value <= Time.time) { destroys.Remove(d); if (d.Key) DestroyNow(d.Key); }
             behaviours.RemoveAll(b => b.destroyed);
             colliders.RemoveAll(c => c.destroyed);
+            SceneManager.DoPendingLoad(true);
         }
         static float fixedTime;
 

@@ -33,15 +33,19 @@ namespace UnityEngine.SceneManagement
         internal static Scene active;
         static string pending;
         static AsyncOperation pendingOp;
+        static int pendingFrame;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string sceneName) { pending = sceneName; pendingOp = null; }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { pending = sceneName; return pendingOp = new AsyncOperation(); }
+        // An async load never completes in the frame that asked for it: it takes effect at the end of
+        // the frame after that one (the new scene's Start runs in the next frame).
+        public static AsyncOperation LoadSceneAsync(string sceneName) { pending = sceneName; pendingFrame = Core.frame; return pendingOp = new AsyncOperation(); }
 
-        internal static void DoPendingLoad()
+        // A LoadScene takes effect as the next frame begins, an async load at the end of a frame.
+        internal static void DoPendingLoad(bool endOfFrame)
         {
-            if (pending == null) return;
+            if (pending == null || (pendingOp != null) != endOfFrame || endOfFrame && Core.frame <= pendingFrame + 1) return;
             var name = pending; var op = pendingOp;
             pending = null; pendingOp = null;
             Load(name);
