@@ -100,11 +100,13 @@ public static class GameHost
         return "";
     }
 
-    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark, disabled button, camera and playing effect, and the banner ad.</summary>
+    /// <summary>The screen: scene name, then each active text, slider, dropdown, partial fill, check mark, disabled button, camera and playing effect, the music playing, and the banner ad.</summary>
     public static string Show()
     {
         var sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + (Time.timeScale == 0 ? " (paused)" : "") + "\n");
         foreach (GameObject root in Engine.Roots()) Render(root.transform, root.name, sb);
+        AudioSource music = Engine.FindPath("SoundManager/MusicPlayer")?.GetComponent<AudioSource>();
+        if (music != null && music.isPlaying) sb.Append("music: ").Append(music.clip.name).Append('\n');
         if (BannerView.Visible) sb.Append("banner ad (showing)\n");
         return sb.ToString().TrimEnd('\n');
     }

@@ -117,7 +117,7 @@ public static partial class Scenes
     {
         Transform t = Root("SoundManager");
         foreach (string n in new[] { "SoundFXPlayer", "MusicPlayer", "CashRegisterPlayer", "PowerUpFXPlayer" })
-            Add<AudioSource>(t, n);
+            Add<AudioSource>(t, n).loop = n == "MusicPlayer";
         SoundManager sm = Add<SoundManager>(t.gameObject);
         sm.sounds = Array.ConvertAll(new[] { SoundManager.buttonPressedAudio, SoundManager.carUnlockAudio, SoundManager.cashRegisterAudio,
             SoundManager.carCrashAudio, SoundManager.wooshAudio, SoundManager.bonusSound, SoundManager.slowMotionSound, SoundManager.coinHit,

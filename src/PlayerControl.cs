@@ -70,6 +70,8 @@ public class PlayerControl : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        if (other.CompareTag("NewRecord"))
+            GameManager.MenuManager.HUD.OnNewRecord();
         if (other.gameObject.layer != LayerMask.NameToLayer("Powerup"))
             return;
         PowerupCollectable collectable = other.GetComponent<PowerupCollectable>();

@@ -213,6 +213,7 @@ public class MenuJobTests : GameTest
     {
         string s = "MainCanvas/SettingsMenu/";
         Boot();
+        Assert.Contains("music: GameIntro", Screen);   // the volume acts on the menu's intro loop
         Do("click " + Main + "SettingsButton", "wait 1.5",
            "set " + s + "Audio/AudioSettings/MusicSlider -10", "set " + s + "Audio/AudioSettings/SoundFXSlider -20",
            "set " + s + "Control/ControlLayout/SteeringSensivitySlider 8", "set " + s + "Speedometer/SpeedometerDropdown 1",
@@ -242,6 +243,7 @@ public class MenuJobTests : GameTest
         Do(Own);
         Do("click MainCanvas/GameModeMenu/BottomMenu/PlayButton", "wait 5");   // no throttle: auto speed drives
         Assert.Equal("mph", TextAt("MainCanvas/HudMenu/SpeedPanel/SpeedUnitText"));
+        Assert.Contains("music: GameMusic2", Screen);
         Assert.True(int.Parse(TextAt("MainCanvas/HudMenu/SpeedPanel/SpeedText")) > 0);
     }
 

@@ -100,6 +100,14 @@ public class RunJobTests : GameTest
         Assert.NotNull(TextAt(Modes + "TwoWay/WrongWayPanel/WrongWayText"));
         Assert.Equal(GameManager.ScoreManager.TotalScore.ToString("D7"), TextAt(Modes + "TwoWay/ScorePanel/ScoreText"));
         Assert.Equal((GameManager.LevelManager.TotalDistance / 1000).ToString("F1", CultureInfo.InvariantCulture), TextAt(Hud + "DistancePanel/DistanceMeters"));
+        // Passing the record point kicks the distance text.
+        Transform marker = Engine.FindPath("MapRoot/NewRecord(Clone)").transform;
+        Transform distance = Find<RectTransform>(Hud + "DistancePanel/DistanceMeters").transform;
+        for (int i = 0; i < 400 && marker.position.z > GameManager.Player.transform.position.z; i++) Do("wait 0.05");
+        Do("wait 0.1");
+        Assert.True(distance.localScale.x > 1);
+        Do("wait 1");
+        Assert.Equal(1f, distance.localScale.x);
     }
 
     [Fact]
