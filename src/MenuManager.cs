@@ -28,8 +28,9 @@ public class MenuManager : MonoBehaviour
         // The store's reward labels follow the remote settings once they are converted (null leaves them).
         ((StoreMenu)menuSystem.StoreMenu).SetProductRewards(GarnorexJSONReader.Instance.GarnorexDataConverter.InAppRewards);
         // GameManager has started the run by now when this is a level scene.
-        SoundManager.PlayMusic(GameManager.CurrentState == GameManager.GameState.Playing ? SoundManager.gameLoopAudio : SoundManager.introLoopAudio);
-        menuSystem.ShowScreen(GameManager.CurrentState == GameManager.GameState.Playing ? menuSystem.HudMenu : menuSystem.MainMenu);
+        bool level = GameManager.CurrentState == GameManager.GameState.Playing;
+        SoundManager.PlayMusic(level ? SoundManager.gameLoopAudio : SoundManager.introLoopAudio);
+        menuSystem.ShowScreen(level ? menuSystem.HudMenu : menuSystem.MainMenu);
     }
 
     public void ShowLoadingScreen(bool show)
