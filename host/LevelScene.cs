@@ -60,7 +60,7 @@ public static partial class Scenes
         Add<Block>(markers);
         GameObject credits = Pickup("CoinsPickup", typeof(BonusCredits)), slowPickup = Pickup("SlowMotionPickup", typeof(SlowMotionCollector));
         GameObject record = Engine.CreatePrefab("NewRecord");
-        Box(record.transform, "", new Vector3(16, 2, 1), true, "NewRecord");   // the record point, taken as the car passes
+        Box(record.transform, "", new Vector3(16, 2, 1), true, "NewRecord").gameObject.layer = IgnoreRaycast;   // the record point, taken as the car passes
         Add<TextMesh>(record.transform, "RecordText");
         Add<TextMesh>(record.transform, "DistanceText");
         Add<ArrowEffect>(record.transform, "Arrow");

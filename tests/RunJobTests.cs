@@ -103,11 +103,17 @@ public class RunJobTests : GameTest
         // Passing the record point kicks the distance text.
         Transform marker = Engine.FindPath("MapRoot/NewRecord(Clone)").transform;
         Transform distance = Find<RectTransform>(Hud + "DistancePanel/DistanceMeters").transform;
-        for (int i = 0; i < 400 && marker.position.z > GameManager.Player.transform.position.z; i++) Do("wait 0.05");
+        bool honked = false;   // the horn's rays near the marker must not take its trigger for a car
+        for (int i = 0; i < 400 && marker.position.z > GameManager.Player.transform.position.z; i++)
+        {
+            if (!honked && marker.position.z - GameManager.Player.transform.position.z < 30) { Do("click " + Hud + "HornButton"); honked = true; }
+            Do("wait 0.05");
+        }
         Do("wait 0.1");
         Assert.True(distance.localScale.x > 1);
         Do("wait 1");
         Assert.Equal(1f, distance.localScale.x);
+        Assert.Empty(UnityEngine.Engine.Errors);
     }
 
     [Fact]
