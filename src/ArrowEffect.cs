@@ -7,7 +7,7 @@ public class ArrowEffect : MonoBehaviour
     Vector3 endPosition;
 
 
-    void Start()
+    void Awake()
     {
         initialPosition = new Vector3(0, 2, 0);
         endPosition = initialPosition;
@@ -17,8 +17,8 @@ public class ArrowEffect : MonoBehaviour
 
     void OnEnable()
     {
-        // Stopping first means a second copy never runs after a re-enable. Starting by name is
-        // what lets StopCoroutine by name find it.
+        // Stopping first means a second copy never runs, whether started in Awake or at a re-enable.
+        // Starting by name is what lets StopCoroutine by name find it.
         StopCoroutine("ArrowPong");
         StartCoroutine("ArrowPong");
 

@@ -28,8 +28,9 @@ public class CameraSwitcher : MonoBehaviour {
 	public void MoveCamera (float duration, Vector3 position, Quaternion rotation)
 	{
 
-		// A negative duration snaps at once. Zero or more goes through the glide coroutine.
-		if (duration < 0f) {
+		// A duration of zero or less snaps at once, since a glide over zero would divide by zero.
+		// More goes through the glide coroutine.
+		if (duration <= 0f) {
 			if (instanceIEnum != null) {
 				// Stops any running glide, or it would overwrite the snapped pose on the next
 				// frame.

@@ -110,6 +110,12 @@ public class CustomizationForMenu : Customization {
 		BarClass customizationBar = customizationTypes [custID].transform.Find ("Bar").GetChild (custLevels [custID] + 1).GetComponent<BarClass> ();
 		customizationBar.Full.enabled = false;
 		customizationBar.Potential.enabled = true;
+		// Back at -1 the bar row is hidden and the buy bar shown again.
+		if (custLevels [custID] < 0) {
+			customizationBar.transform.parent.gameObject.SetActive (false);
+			customizationTypes [custID].transform.Find ("BuyBar").gameObject.SetActive (true);
+		}
+		SetPriceAndBuyButton (customizationTypes [custID]);
 	}
 
 	public override void InitializeCustomization (int curVehicleIndex) {
@@ -121,13 +127,17 @@ public class CustomizationForMenu : Customization {
 	private void SetVisuals () {
 		BarClass[] customizationBars;
 		foreach (CustomizationType customType in customizationTypes) {
-			customizationBars = customType.transform.Find ("Bar").GetComponentsInChildren<BarClass> ();
+			// Inactive bars are included: a row hidden for another car, or a screen not shown yet.
+			customizationBars = customType.transform.Find ("Bar").GetComponentsInChildren<BarClass> (true);
 			// Level -1 means nothing bought: the bar row is hidden and the buy bar shown instead.
 			if (custLevels [customType.custID] < 0) {
 				if (customizationBars != null && customizationBars.Length > 0) {
 					customizationBars[0].transform.parent.gameObject.SetActive (false);
 					customType.transform.Find ("BuyBar").gameObject.SetActive (true);
 				}
+			} else {
+				customType.transform.Find ("Bar").gameObject.SetActive (true);
+				customType.transform.Find ("BuyBar").gameObject.SetActive (false);
 			}
 			for (int j = 0; j < customizationBars.Length; j++) {
 				// Bars up to the level are full, bars up to the car's maximum are shown as
@@ -160,7 +170,7 @@ public class CustomizationForMenu : Customization {
 		customType.transform.Find("MoneyContainer/CoinText").GetComponent<Text>().text = customType.CustPrice.ToString();
 
 		// At the maximum, buying is disabled and the price hidden; the button images are dimmed to
-		// alpha 120.
+		// alpha 120, and shown in full again below the maximum.
 		if (custLevels [customType.custID] == customizationMaxValues[curVehicleIndex, customType.custID]) {
 			customType.IncreaseButton.GetComponent<Button> ().interactable = false;
 			Image[] buttonImages = customType.IncreaseButton.transform.Find ("Image-Mask").GetComponentsInChildren<Image> ();
@@ -171,6 +181,9 @@ public class CustomizationForMenu : Customization {
 		} else {
 			customType.MoneyContainer.SetActive (true);
 			customType.IncreaseButton.GetComponent<Button> ().interactable = true;
+			foreach (Image image in customType.IncreaseButton.transform.Find ("Image-Mask").GetComponentsInChildren<Image> ()) {
+				image.color = new Color32 (255, 255, 255, 255);
+			}
 		}
 	}
 }

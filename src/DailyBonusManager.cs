@@ -34,8 +34,10 @@ public class DailyBonusManager : MonoBehaviour
         // Card 2 is always today's claimable bonus; cards 0 and 1 are the two previous days.
         timerText = dailyBonusses[2].transform.Find("RemainingTime").GetComponent<Text>();
 
+        // The check runs first, since after 48 hours it resets the streak that the cards are built from.
+        bool available = CheckBonusSuitability();
         CreateButtons(SaveManager.GetBonusIndex(), dailyBonusses.Count);
-        ActivateAvailableBonus(CheckBonusSuitability());
+        ActivateAvailableBonus(available);
     }
 
     private void CreateButtons(int index, int dailyBonusCount)
@@ -152,7 +154,7 @@ public class DailyBonusManager : MonoBehaviour
     {
         while (!stop)
         {
-            timerText.text = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
+            timerText.text = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, Mathf.Floor(seconds));
             // Text refreshes five times a second instead of every frame; the countdown itself runs
             // in Update.
             yield return new WaitForSeconds(0.2f);

@@ -70,6 +70,8 @@ public class GameModeListManager : MonoBehaviour {
 		GameManager.gameMode = (GameManager.GameMode)index;
 		toggleOption = index;
 		for (int i = 0; i < gameModeToggleCheckMarkList.Length; i++) {
+			// A pulse cut short leaves its checkmark enlarged, so every checkmark starts at full size.
+			gameModeToggleCheckMarkList [i].rectTransform.localScale = Vector3.one;
 			if (index == i) {
 				gameModeToggleCheckMarkList [i].enabled = true;
 				// Stopping the previous coroutine first keeps only one checkmark pulsing at a

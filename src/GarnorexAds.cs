@@ -68,14 +68,14 @@ public class GarnorexAds : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Reloading after close gives the next show a fresh ad.
+    /// An interstitial shows once, so a new one is made and loaded after close for the next show.
     /// </summary>
     public static void HandleNormalAdClosed(object sender, EventArgs args) {
-        LoadInsterstitialAd(normalAdInterstitialView);
+        OnCreateNormalAd();
     }
 
     public static void HandleHouseAdClosed(object sender, EventArgs args) {
-        LoadInsterstitialAd(houseAdInterstitialView);
+        OnCreateHouseAd();
     }
 
     public static void ShowInterstitialAd(int percantage){

@@ -54,7 +54,9 @@ public class HUD : MonoBehaviour
     private GaugeBar2D gaugeBar2D;
 
     private System.Collections.IEnumerator enumSlowTime;
+    private System.Collections.IEnumerator enumSlowMotionAction;
     private System.Collections.IEnumerator enumNitro;
+    private float nitroOverTime;
     private float currentLerpTimeForSlowMotion;
     private bool startSlowTimeFill = false;
     private float slowFillStartAmount;
@@ -225,9 +227,19 @@ public class HUD : MonoBehaviour
         }
 
         // Each close-call point adds 1/200 of the bar over half a second. Example: a score of 20
-        // adds 0.1.
-        closeCallEnum = ProgressBarsFillAmountLerp(nitroProgress, 0.50f, nitroProgress.fillAmount + ((float)currentCloseCallScore) / 200);
-        StartCoroutine(closeCallEnum);
+        // adds 0.1. While the boost drains the bar, the charge is added at once and the drain goes
+        // on from there.
+        if (enumNitro != null)
+        {
+            StopCoroutine(enumNitro);
+            nitroProgress.fillAmount += ((float)currentCloseCallScore) / 200;
+            NitroAction(nitroOverTime);
+        }
+        else
+        {
+            closeCallEnum = ProgressBarsFillAmountLerp(nitroProgress, 0.50f, nitroProgress.fillAmount + ((float)currentCloseCallScore) / 200);
+            StartCoroutine(closeCallEnum);
+        }
 
         // The lerp has not moved the bar yet at this point, so the button unlocks only if the fill
         // was already at 0.1 or more before this close call.
@@ -284,6 +296,11 @@ public class HUD : MonoBehaviour
         {
             StopCoroutine(enumSlowTime);
         }
+        // The action waiting on the drain is stopped too, so it does not start the refill later.
+        if (enumSlowMotionAction != null)
+        {
+            StopCoroutine(enumSlowMotionAction);
+        }
 
         // Ending slow motion early keeps the remaining charge as the refill start point.
         slowFillStartAmount = slowTimeProgress.fillAmount;
@@ -297,6 +314,7 @@ public class HUD : MonoBehaviour
     private void NitroAction(float overTime)
     {
         // Drain time scales with the charge left. Example: overTime 4 at half fill drains in 2 s.
+        nitroOverTime = overTime;
         enumNitro = ProgressBarsFillAmountLerp(nitroProgress, overTime * nitroProgress.fillAmount, 0f);
         StartCoroutine(enumNitro);
     }
@@ -306,6 +324,7 @@ public class HUD : MonoBehaviour
         if (enumNitro != null)
         {
             StopCoroutine(enumNitro);
+            enumNitro = null;
         }
 
         //Turn off button if speed boost is not active
@@ -325,7 +344,8 @@ public class HUD : MonoBehaviour
         // 0 starts slow motion, 1 ends it, 2 starts the boost, and any other ID ends the boost.
         if (bonusID == 0)
         {
-            StartCoroutine(SlowMotionAction(duration));
+            enumSlowMotionAction = SlowMotionAction(duration);
+            StartCoroutine(enumSlowMotionAction);
         }
         else if (bonusID == 1)
         {

@@ -87,6 +87,9 @@ public class LevelManager : MonoBehaviour
         // Matches the one-off 1.8 shift StartGame applies to the map root's x.
         currentScrollX = -1.8f;
         totalDistance = 0.0f;
+        // A marker spawned and not yet recycled goes back to its pool.
+        if (instantiatedNewRecord && !destroyNewRecord)
+            instantiatedNewRecord.Recycle();
         newRecordShown = false;
         destroyNewRecord = false;
         instantiatedNewRecord = null;

@@ -19,9 +19,9 @@ public class LoadingEffect : MonoBehaviour
     void OnDisable()
     {
         //Reset
-        StopCoroutine("MoveRectTransform");
-        // Disabling the object ends its coroutines. The position goes back to zero so the next
-        // enable slides again from the start.
+        // The slide was started from an enumerator, which a stop by name cannot find. The position
+        // goes back to zero so the next enable slides again from the start.
+        StopAllCoroutines();
         rectTransform.anchoredPosition = Vector2.zero;
     }
 

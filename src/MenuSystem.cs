@@ -166,14 +166,14 @@ public class MenuSystem : MonoBehaviour
     /// <param name="fade">The fade duration.</param>
     public void ShowScreen(MenuScreen screen, float fade = 0.5f)
     {
-        // Blocks GoBack until the new screen has finished showing; ShowMenuCallBack clears it.
-        menuChangeLock = true;
         // Warn if we try to show null
         if (screen == null)
         {
             Debug.LogWarning("Attempting to show null Menu Screen");
             return;
         }
+        // Blocks GoBack until the new screen has finished showing; ShowMenuCallBack clears it.
+        menuChangeLock = true;
 
         // Get a reference to the current menu screen, if there is one
         MenuScreen previousMenuScreen = CurrentScreen;

@@ -70,9 +70,12 @@ public class RabbitCar : TrafficCar {
             }
             else
             {
-                // Back in range, so any running escape countdown is stopped.
+                // Back in range, so any running escape countdown is stopped, and a new one may start.
                 if (instanceIEnumR2 != null)
+                {
                     StopCoroutine(instanceIEnumR2);
+                    instanceIEnumR2 = null;
+                }
 
                 if (!crashOccured)
                 {
@@ -139,8 +142,12 @@ public class RabbitCar : TrafficCar {
     {
         crashOccured = true;
 
+        // The player-close easing is cut short, so its flag is cleared here instead.
         if (instanceIEnumR != null)
+        {
             StopCoroutine(instanceIEnumR);
+            playerIsClose = false;
+        }
 
         float startTime = Time.time;
         // After a crash it first drops to the player's speed plus 20, then eases to base speed

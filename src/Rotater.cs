@@ -18,13 +18,15 @@ public class Rotater : MonoBehaviour {
 	public LayerMask layerMask;
 	IEnumerator instanceIEnum;
 
-	void FixedUpdate(){
+	// Runs once a rendered frame, so each touch phase and drag delta is read once. The idle spin
+	// keeps its rate of rotationRate degrees per fixed step.
+	void Update(){
 		if(isRotating && !isRotateLocked){
 			if(rotatingLeft == true){
-				transform.Rotate(0 ,rotationRate ,0, Space.World);
+				transform.Rotate(0 ,rotationRate * Time.deltaTime / Time.fixedDeltaTime ,0, Space.World);
 			}
 			else{
-				transform.Rotate(0 , -rotationRate ,0, Space.World);
+				transform.Rotate(0 , -rotationRate * Time.deltaTime / Time.fixedDeltaTime ,0, Space.World);
 			}
 		}
 		// With no touches the idle spin always resumes, even after a drag was stopped.

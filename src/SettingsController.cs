@@ -103,8 +103,9 @@ public class SettingsController : MonoBehaviour {
         musicSlider.value = currentMusicLevel;
         sfxSlider.value = currentSFXLevel;
 
-        SetMusicLevel(currentMusicLevel);
-        SetSoundFXLevel(currentSFXLevel);
+        // The sliders hold the saved levels; the slider events may have scaled the current ones already.
+        SetMusicLevel(musicSlider.value);
+        SetSoundFXLevel(sfxSlider.value);
 
 
         // A checkmark is shown when its saved option is false, so each checkmark is the inverse of
@@ -211,7 +212,7 @@ public class SettingsController : MonoBehaviour {
     public void SetMusicLevel(float soundLvl) {
 
         // Values below -18 dB are multiplied by 4 so the low end drops off faster. For example,
-        // -20 becomes -80. The scaled value is what SaveSliderSettings stores.
+        // -20 becomes -80. SaveSliderSettings stores the slider's level, so a load scales it once.
         if (soundLvl < -18f) {
             currentMusicLevel = soundLvl * 4;
         } else {
@@ -241,8 +242,8 @@ public class SettingsController : MonoBehaviour {
 	 * When called sound preferences and steering settings are updated with current preferences.
 	 **/
     public void SaveSliderSettings() {
-        SaveManager.SaveAudioMusicVolume(currentMusicLevel);
-        SaveManager.SaveAudioEffectVolume(currentSFXLevel);
+        SaveManager.SaveAudioMusicVolume(musicSlider.value);
+        SaveManager.SaveAudioEffectVolume(sfxSlider.value);
         SaveManager.SaveSteeringSetting(sensivitySetting);
 
         if (SceneManager.GetActiveScene().name != "MainMenu_Racer") {

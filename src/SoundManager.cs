@@ -193,8 +193,8 @@ public class SoundManager : MonoBehaviour {
         var startTime = Time.realtimeSinceStartup;
 
         while (true) {
-            // Uses real time, so the fade still runs while the time scale is 0. The volume is left
-            // lowered after the pause.
+            // Uses real time, so the fade still runs while the time scale is 0. The volume is put
+            // back after the pause, so UnpauseMusic plays at the old level.
             var t = (Time.realtimeSinceStartup - startTime) / time;
 
             if (t < 1.0f) {
@@ -206,6 +206,7 @@ public class SoundManager : MonoBehaviour {
         }
 
         musicAudioSource.Pause();
+        musicAudioSource.volume = startVol;
     }
 
     /// <summary>

@@ -72,7 +72,8 @@ public class TopMenuManager : MonoBehaviour {
     }
 
     public void SetCoinText() {
-        // Started by name, which allows StopCoroutine("CoinAnim").
+        // Started by name, which allows StopCoroutine("CoinAnim"): a count still running stops first.
+        StopCoroutine("CoinAnim");
         StartCoroutine("CoinAnim");
     }
 

@@ -101,8 +101,8 @@ public class VehicleCameraControllerClass : MonoBehaviour
 
     public void SaveCameraSetting()
     {
-        // Maps ids 2-4 back to the indices 1-3 that ChangeCamera takes.
-        SaveManager.SaveCameraSetting(activeCameraId - 1);
+        // Maps ids 2-4 back to the indices 1-3 that ChangeCamera takes, and the main camera (-1) to 0.
+        SaveManager.SaveCameraSetting(activeCameraId < 0 ? 0 : activeCameraId - 1);
     }
 
     // Index = 0 -> Main, 1 -> Helmet, 2 -> Outer 1, 3 -> Outer 2

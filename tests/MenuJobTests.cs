@@ -85,8 +85,13 @@ public class MenuJobTests : GameTest
         float held = turntable.eulerAngles.y;
         Do("touch 960 540 Began");
         Assert.Equal(held, turntable.eulerAngles.y);
-        Do("touch 960 540 Moved 40 0");
-        Assert.NotEqual(held, turntable.eulerAngles.y);
+        // Each frame's drag turns it once, by 40 * 0.5 * 2 degrees (and the idle spin), whatever the physics steps.
+        for (int i = 0; i < 2; i++)
+        {
+            float before = turntable.eulerAngles.y;
+            Do("touch 960 540 Moved 40 0");
+            Assert.InRange(Mathf.Repeat(before - turntable.eulerAngles.y, 360), 39.9f, 41f);
+        }
         float dragged = turntable.eulerAngles.y;
         Do("touch none", "wait 0.5");
         Assert.NotEqual(dragged, turntable.eulerAngles.y);
@@ -227,7 +232,7 @@ public class MenuJobTests : GameTest
         Do("click " + Main + "SettingsButton", "wait 1.5");
         Assert.Contains(s + "Audio/AudioSettings/MusicSlider = -10", Screen);
         Assert.Contains(s + "Audio/AudioSettings/SoundFXSlider = -20", Screen);
-        Assert.Equal(-80f, SaveManager.GetAudioEffectVolume());   // below -18 dB the level is scaled by 4
+        Assert.Equal(-20f, SaveManager.GetAudioEffectVolume());   // the slider's level; below -18 dB the mixer gets it scaled by 4
         Assert.Contains(s + "Control/ControlLayout/SteeringSensivitySlider = 8", Screen);
         Assert.Contains(s + "Speedometer/SpeedometerDropdown = mph", Screen);
         Assert.Contains(s + "Language/LanguageDropdown = Turkish", Screen);

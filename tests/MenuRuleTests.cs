@@ -34,6 +34,8 @@ public class MenuRuleTests : GameTest
         Prepare(500);
         int[] levels = { -1, 2, 4, 3 };   // car 0 tops out at 4, 4, 4, 5
         for (int i = 0; i < 4; i++) SaveManager.SaveCustomizationItem("Vehicle00", i, levels[i]);
+        SaveManager.SaveUnlockValue("Vehicle04", 1);
+        SaveManager.SaveCustomizationItem("Vehicle04", 0, -1);
         Boot();
         Assert.Contains(Main + "VehicleCustomization/Acceleration/Bar/Bar2/Full [x]", Screen);
         Assert.DoesNotContain(Main + "VehicleCustomization/Acceleration/Bar/Bar3/Full [x]", Screen);
@@ -59,6 +61,16 @@ public class MenuRuleTests : GameTest
         Do("click " + Pop + "PopUpInsufficientCoins/OkButton", "wait 1");
         Assert.Equal(2, SaveManager.GetCustomizationItem("Vehicle00", 1));
         Assert.Equal(0, SaveManager.CoinCount);
+
+        // The next car has no top speed bought: its row is hidden, and shown again with its level back on this car.
+        string back = "click MainCanvas/EngineCustomizationMenu/BackButton", open = "click " + Main + "BottomMenuBar/EngineCustomizationContainer/EngineCustomizationButton";
+        Do(back, "wait 1.5", "click " + Main + "RightArrow", open, "wait 1.5");
+        Assert.False(Active(Up + "TopSpeed/Bar"));
+        Assert.True(Active(Up + "TopSpeed/BuyBar"));
+        Do(back, "wait 1.5", "click " + Main + "LeftArrow", open, "wait 1.5");
+        Assert.True(Active(Up + "TopSpeed/Bar"));
+        Assert.False(Active(Up + "TopSpeed/BuyBar"));
+        Assert.Contains(Up + "TopSpeed/Bar/Bar0/Full [x]", Screen);
     }
 
     [Fact]

@@ -125,10 +125,15 @@ public class RunJobTests : GameTest
         Assert.Equal(0.5f, GameManager.Player.SpeedMultiplier);
         Do("wait 8");
         Assert.Equal(1f, GameManager.Player.SpeedMultiplier);
+        UnityEngine.UI.Image nitro = Find<UnityEngine.UI.Image>(Hud + "NitroButton/NitroRemaining");
+        float charge = nitro.fillAmount;
+        int points = GameManager.ScoreManager.CloseCallScore;
         Do("press " + Hud + "NitroButton", "wait 1");
         Assert.True(Shown("PlayerCar/Car00/Visuals/NitroSmoke (playing)"));
         Assert.True(GameManager.Player.SpeedMultiplier > 1);
-        Assert.InRange(Find<UnityEngine.UI.Image>(Hud + "NitroButton/NitroRemaining").fillAmount, 0.3f, 0.45f);
+        // The boost drains 0.25 a second; the close calls passed meanwhile put 1/200 a point back.
+        Assert.True(GameManager.ScoreManager.CloseCallScore > points);
+        Assert.Equal(charge - 0.25f + (GameManager.ScoreManager.CloseCallScore - points) / 200f, nitro.fillAmount, 0.02f);
         Do("release " + Hud + "NitroButton", "wait 0.5");
         Assert.False(Shown("PlayerCar/Car00/Visuals/NitroSmoke (playing)"));
         Do("click " + Hud + "HornButton");
@@ -176,7 +181,20 @@ public class RunJobTests : GameTest
         Do("wait 2.5");
         Assert.Equal("0000001", TextAt(chase + "ScorePanel/ScoreText"));
         Assert.True(Shown(chase + "HealthBarPanel/HealthBarRemaining fill 0.00") || Shown(chase + "HealthBarPanel/HealthBarRemaining fill -0.01"));
-        for (int lives = 3; lives > 0; lives--)
+        // A crash slowdown cutting the player-close easing short, then an escape countdown cut short by the
+        // getaway car coming back: when it gets away again, a new countdown still costs a life.
+        const string timer = chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText", life = chase + "LifeCountPanel/LifeCountText";
+        for (int i = 0; i < 20 && (rabbit = UnityEngine.Object.FindObjectOfType<RabbitCar>()) == null; i++) Do("wait 1");
+        rabbit.PlayerIsClose(10);
+        Do("wait 0.5");
+        rabbit.SlowDownTheTrafficCar(0);
+        for (int i = 0; i < 60 && TextAt(timer) == null; i++) Do("wait 1");
+        Vector3 back = rabbit.transform.localPosition;
+        rabbit.transform.localPosition = new Vector3(back.x, back.y, GameManager.instance.RangeForCreation);
+        Do("wait 1");
+        for (int i = 0; i < 60 && TextAt(life) == "3"; i++) Do("wait 1");
+        Assert.Equal("2", TextAt(life));
+        for (int lives = 2; lives > 0; lives--)
         {
             Assert.Equal(lives.ToString(), TextAt(chase + "LifeCountPanel/LifeCountText"));
             for (int i = 0; i < 60 && TextAt(chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText") == null; i++) Do("wait 1");

@@ -98,8 +98,9 @@ public class ServiceTests : GameTest
         Settings.ConvertDataToMeaningfulValues(data);
         InterstitialAd.Shown.Clear();
         GarnorexAds.ShowInterstitialAd(percentage);
+        GarnorexAds.ShowInterstitialAd(percentage);   // a closed ad is replaced by a new one, so the next shows too
         GarnorexAds.ShowBannerAd();
-        Assert.Equal(shown == null ? new string[0] : new[] { shown }, InterstitialAd.Shown);
+        Assert.Equal(shown == null ? new string[0] : new[] { shown, shown }, InterstitialAd.Shown);
         Assert.Equal(bannerShown, BannerView.Visible);
     }
 

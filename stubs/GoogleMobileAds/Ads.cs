@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (not a rebuild): an ad service where every load
 // succeeds; shown interstitials are recorded and close at once, the banner keeps a visible flag.
+// An interstitial object serves one ad: once shown it loads no more, so a new one is made for the next.
 using System;
 using System.Collections.Generic;
 
@@ -40,16 +41,16 @@ namespace GoogleMobileAds.Api
         public static readonly List<string> Shown = new List<string>();
         public event EventHandler<EventArgs> OnAdClosed;
         readonly string adUnitId;
-        bool loaded;
+        bool loaded, used;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
         public bool IsLoaded() { return loaded; }
-        public void LoadAd(AdRequest request) { loaded = true; }
+        public void LoadAd(AdRequest request) { loaded = !used; }
 
         public void Show()
         {
             if (!loaded) return;
-            loaded = false;
+            loaded = false; used = true;
             Shown.Add(adUnitId);
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
