@@ -229,15 +229,16 @@ public class HUD : MonoBehaviour
         // Each close-call point adds 1/200 of the bar over half a second. Example: a score of 20
         // adds 0.1. While the boost drains the bar, the charge is added at once and the drain goes
         // on from there.
+        float toAmount = nitroProgress.fillAmount + ((float)currentCloseCallScore) / 200;
         if (enumNitro != null)
         {
             StopCoroutine(enumNitro);
-            nitroProgress.fillAmount += ((float)currentCloseCallScore) / 200;
+            nitroProgress.fillAmount = toAmount;
             NitroAction(nitroOverTime);
         }
         else
         {
-            closeCallEnum = ProgressBarsFillAmountLerp(nitroProgress, 0.50f, nitroProgress.fillAmount + ((float)currentCloseCallScore) / 200);
+            closeCallEnum = ProgressBarsFillAmountLerp(nitroProgress, 0.50f, toAmount);
             StartCoroutine(closeCallEnum);
         }
 

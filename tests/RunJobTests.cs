@@ -196,9 +196,9 @@ public class RunJobTests : GameTest
         Assert.Equal("2", TextAt(life));
         for (int lives = 2; lives > 0; lives--)
         {
-            Assert.Equal(lives.ToString(), TextAt(chase + "LifeCountPanel/LifeCountText"));
-            for (int i = 0; i < 60 && TextAt(chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText") == null; i++) Do("wait 1");
-            Assert.Equal("5", TextAt(chase + "DistanceWithThiefPanel/RabbitOutTimer/RemainingTimeText"));
+            Assert.Equal(lives.ToString(), TextAt(life));
+            for (int i = 0; i < 60 && TextAt(timer) == null; i++) Do("wait 1");
+            Assert.Equal("5", TextAt(timer));
             Do("wait 5");
         }
         Assert.Equal(GameManager.GameState.GameOver, GameManager.CurrentState);
